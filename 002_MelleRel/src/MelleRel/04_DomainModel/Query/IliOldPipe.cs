@@ -1,0 +1,6 @@
+namespace MelleRel.DomainModel.Query
+{
+    public class IliOldPipe : NorbemexProPipe
+    {
+    }
+}

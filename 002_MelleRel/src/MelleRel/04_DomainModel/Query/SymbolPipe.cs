@@ -1,0 +1,6 @@
+namespace MelleRel.DomainModel.Query
+{
+    public class SymbolPipe : NorbemexProPipe
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace MelleRel.DomainModel.Query
+{
+		public class TextOldPipe : NorbemexProPipe
+		{
+
+        }
+}

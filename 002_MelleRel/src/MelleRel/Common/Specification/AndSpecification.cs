@@ -1,0 +1,22 @@
+using MelleRel.DomainModel.Legend.Enums;
+
+namespace MelleRel.Common.Specification
+{
+    class AndSpecificaton : CompositeSpecification
+    {
+        private readonly ISpecification _leftSpecification;
+        private readonly ISpecification _rightSpecification;
+
+        public AndSpecificaton(ISpecification left, ISpecification right)
+        {
+            _leftSpecification = left;
+            _rightSpecification = right;
+        }
+
+        public override bool IsSatisfiedBy(object validationInstance)
+        {
+            return _leftSpecification.IsSatisfiedBy(validationInstance) &&
+                _rightSpecification.IsSatisfiedBy(validationInstance);
+        }
+    }
+}

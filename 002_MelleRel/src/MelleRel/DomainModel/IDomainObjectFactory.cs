@@ -1,0 +1,9 @@
+using MelleRel.DomainModel.Query;
+
+namespace MelleRel.DomainModel
+{
+    interface IDomainObjectFactory
+    {
+        Pipe CreatePipe(string typeName);
+    }
+}

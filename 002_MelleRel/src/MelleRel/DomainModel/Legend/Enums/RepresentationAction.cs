@@ -1,0 +1,8 @@
+namespace MelleRel.DomainModel.Legend.Enums
+{
+    public enum RepresentationAction
+    {
+        Underline,
+        Strikethrough
+    }
+}

@@ -1,0 +1,7 @@
+namespace MelleRel.DomainModel.Query.Interfaces
+{
+    internal interface IFilter
+    {
+        string Filter { get; set; }
+    }
+}

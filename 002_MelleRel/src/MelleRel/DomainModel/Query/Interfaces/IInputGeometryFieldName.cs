@@ -1,0 +1,7 @@
+namespace MelleRel.DomainModel.Query.Interfaces
+{
+    public interface IInputGeometryFieldName
+    {
+        string InputGeometryFieldName { get; set; }
+    }
+}

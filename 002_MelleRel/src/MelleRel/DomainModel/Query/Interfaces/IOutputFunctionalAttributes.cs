@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using MelleRel.DomainModel.Query;
+
+namespace MelleRel.DomainModel.Query.Interfaces
+{
+    internal interface IOutputFunctionalAttributes
+    {
+        List<FunctionalAttribute> OutputFunctionalAttributes { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MelleRel.DomainModel.Query.Interfaces
+{
+    public interface IOutputGeometryFieldName
+    {
+        string OutputGeometryFieldName { get; set; }
+    }
+}

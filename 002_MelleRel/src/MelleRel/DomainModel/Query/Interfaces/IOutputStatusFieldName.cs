@@ -1,0 +1,7 @@
+namespace MelleRel.DomainModel.Query.Interfaces
+{
+    public interface IOutputStatusFieldName
+    {
+        string OutputStatusFieldName { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelleRel.DomainModel.Reporting.Enums
+{
+    public enum ProcessedItemCategory
+    {
+        None,
+        LegendDisplayEntry,
+        LegendGroupEntry,
+        Query,
+        LegendEntryReference
+    }
+}

@@ -1,0 +1,9 @@
+namespace MelleRel.DomainModel.Reporting.Enums
+{
+    public enum ProcessedItemState
+    {
+        None,
+        Succeded,
+        Failed
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using MelleRel.Common;
+using MelleRel.DomainModel.Legend;
+using MelleRel.DomainModel.Legend.Enums;
+using MelleRel.ResourceAccess.IO.Extensions;
+
+namespace MelleRel.ResourceAccess.IO.Builder.Legend;
+
+internal class LegendEntryDisplayModePropertyBuilder : PropertyBuilderBase<LegendEntry>
+{
+    public LegendEntryDisplayModePropertyBuilder()
+        : base("LegendEntry.DisplayMode")
+    {
+    }
+
+    protected override void AssignValue(LegendEntry assignableObject, object valueToAssign)
+    {
+        var textValue = (string)valueToAssign;
+        var intValue = textValue.ToIntConverter(PropertyKey);
+
+        //assign the value to the legendEntry
+        if (Enum.IsDefined(typeof(DisplayMode), intValue))
+        {
+            assignableObject.DisplayMode = (DisplayMode)intValue;
+        }
+        else
+        {
+            throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, PropertyKey, textValue);
+        }
+    }
+}

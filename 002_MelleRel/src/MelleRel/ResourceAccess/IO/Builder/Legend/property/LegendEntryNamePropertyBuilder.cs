@@ -1,0 +1,17 @@
+using MelleRel.DomainModel.Legend;
+
+namespace MelleRel.ResourceAccess.IO.Builder.Legend;
+
+internal class LegendEntryNamePropertyBuilder : PropertyBuilderBase<LegendEntryBase>
+{
+    public LegendEntryNamePropertyBuilder()
+        : base("LegendEntry.Name")
+    {
+    }
+
+    protected override void AssignValue(LegendEntryBase assignableObject, object valueToAssign)
+    {
+        var textValue = (string)valueToAssign;
+        assignableObject.Name = textValue;
+    }
+}

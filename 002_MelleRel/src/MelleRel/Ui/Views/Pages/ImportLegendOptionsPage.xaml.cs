@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+using MelleRel.Services.NavigationService;
+
+namespace MelleRel.Ui.Views.Pages;
+
+/// <summary>
+/// Interaction logic for ImportLegendOptionsPage.xaml
+/// </summary>
+public partial class ImportLegendOptionsPage : UserControl
+{
+    public ImportLegendOptionsPage()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,29 @@
+namespace MelleRel.Ui.ViewModels
+{
+    #region Using Directives
+
+    using MelleRel.DomainModel;
+    using MelleRel.Ui.Core;
+    using MelleRel.Ui.Navigation;
+
+    #endregion
+
+    #region class Definition
+
+    internal class DeleteConfigurationWizardViewModel : WizardNavigationViewModel
+    {
+        #region Constructors
+
+        public DeleteConfigurationWizardViewModel(
+            IDirectNavigationService directNavigationService,
+            IWizardNavigationService navigationService,
+            Translator translator)
+            : base(directNavigationService, navigationService, translator)
+        {
+        }
+
+        #endregion
+    }
+
+    #endregion
+}

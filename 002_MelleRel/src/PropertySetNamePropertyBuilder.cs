@@ -1,0 +1,18 @@
+using MelleRel.DomainModel.Legend;
+
+namespace MelleRel.ResourceAccess.IO.Builder.Legend
+{
+    internal class PropertySetNamePropertyBuilder : PropertyBuilderBase<PropertySet>
+    {
+        public PropertySetNamePropertyBuilder()
+            : base("PropertySet.Name")
+        {
+        }
+
+        protected override void AssignValue(PropertySet assignableObject, object valueToAssign)
+        {
+            string name = (string) valueToAssign;
+            assignableObject.Name = name;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+namespace MelleRel.Ui.ViewModels
+{
+    #region Using Directives
+
+    using MelleRel.DomainModel;
+    using MelleRel.Ui.Core;
+    using MelleRel.Ui.Navigation;
+
+    #endregion
+
+    #region class Definition
+
+    public class ExportLegendWizardViewModel : WizardNavigationViewModel
+    {
+        #region Constructors
+
+        public ExportLegendWizardViewModel(
+            IDirectNavigationService directNavigationService,
+            IWizardNavigationService wizardNavigationService,
+            Translator translator)
+            : base(directNavigationService, wizardNavigationService, translator)
+        {
+        }
+
+        #endregion
+    }
+
+    #endregion
+}

@@ -1,0 +1,77 @@
+using MelleRel.Common;
+using MelleRel.DomainModel.Query;
+using MelleRel.ResourceAccess.GeoMedia.ImportExport.Common;
+using Intergraph.GeoMedia.GDO;
+using Intergraph.GeoMedia.GeoMedia;
+using Intergraph.GeoMedia.PPipe;
+using SpatialIntersectionPipe = MelleRel.DomainModel.Query.SpatialIntersectionPipe;
+
+namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
+{
+    /// <summary>
+    /// Importer class for Pipes of the type SpatialIntersectionPipe (Spatial Join in GWS)
+    /// </summary>
+    internal class SpatialIntersectionPipeImportExporter : PipeImportExporterBase<SpatialIntersectionPipe, Intergraph.GeoMedia.PPipe.SpatialIntersectionPipe>
+    {
+        private const string ProgIdPropertyValue = "GMControl.GMSpatialIntersectionProps";
+
+        public SpatialIntersectionPipeImportExporter(Application geoMediaApplication)
+            : base(geoMediaApplication)
+        {
+        }
+
+        #region GeoMedia to Domain Mapping
+
+        protected override PipelineBase ExportRecursive(Intergraph.GeoMedia.PPipe.SpatialIntersectionPipe geoMediaPipelineObject, PipelineImportExportAllocatorBase exporterAllocator)
+        {
+            SpatialIntersectionPipe domainSpatialIntersectionpPipe = new SpatialIntersectionPipe();
+
+            GRecordset leftInputRecordset = geoMediaPipelineObject.LeftRecordset;
+            PipelineBase leftInput = GetInputPipeline(leftInputRecordset, exporterAllocator);
+            domainSpatialIntersectionpPipe.LeftInput = leftInput;
+            domainSpatialIntersectionpPipe.LeftGeometryFieldName = geoMediaPipelineObject.LeftGeometryFieldName;
+
+            GRecordset rightInputRecordset = geoMediaPipelineObject.RightRecordset;
+            PipelineBase rightInput = GetInputPipeline(rightInputRecordset, exporterAllocator);
+            domainSpatialIntersectionpPipe.RightInput = rightInput;
+            domainSpatialIntersectionpPipe.RightGeometryFieldName = geoMediaPipelineObject.RightGeometryFieldName;
+
+            domainSpatialIntersectionpPipe.SpatialOperator = geoMediaPipelineObject.SpatialOperator;
+            domainSpatialIntersectionpPipe.OutputGeometryFieldName = geoMediaPipelineObject.OutputGeometryFieldName;
+            domainSpatialIntersectionpPipe.OutputStatusFieldName = geoMediaPipelineObject.OutputStatusFieldName;
+
+            return domainSpatialIntersectionpPipe;
+        }
+
+
+        #endregion
+
+        #region Domain to GeoMedia Mapping
+
+        protected override GRecordset ImportPipeRecursive(SpatialIntersectionPipe pipeToImport, PipelineImportExportAllocatorBase importerAllocator, string queryName = "")
+        {
+            Intergraph.GeoMedia.PPipe.SpatialIntersectionPipe geoMediaSpatialIntersectionPipe = GeoMediaApplication.CreateService("GeoMedia.SpatialIntersectionPipe") as Intergraph.GeoMedia.PPipe.SpatialIntersectionPipe;
+
+            GRecordset geoMediaLeftInputProxyRecordset = importerAllocator.GetImporter(pipeToImport.LeftInput.GetType()).ImportRecursive(pipeToImport.LeftInput, importerAllocator);
+            geoMediaSpatialIntersectionPipe.LeftRecordset = geoMediaLeftInputProxyRecordset;
+            geoMediaSpatialIntersectionPipe.LeftGeometryFieldName = pipeToImport.LeftGeometryFieldName;
+
+            GRecordset geoMediaInputRightProxyRecordset = importerAllocator.GetImporter(pipeToImport.RightInput.GetType()).ImportRecursive(pipeToImport.RightInput, importerAllocator);
+            geoMediaSpatialIntersectionPipe.RightRecordset = geoMediaInputRightProxyRecordset;
+            geoMediaSpatialIntersectionPipe.RightGeometryFieldName = pipeToImport.RightGeometryFieldName;
+
+            geoMediaSpatialIntersectionPipe.SpatialOperator = pipeToImport.SpatialOperator;
+            geoMediaSpatialIntersectionPipe.OutputGeometryFieldName = pipeToImport.OutputGeometryFieldName;
+            geoMediaSpatialIntersectionPipe.OutputStatusFieldName = pipeToImport.OutputStatusFieldName;
+
+            GRecordset geoMediaRecordset = geoMediaSpatialIntersectionPipe.OutputRecordset;
+            geoMediaRecordset.GetExtension("Name");
+            AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+
+            return geoMediaRecordset;
+        }
+
+        #endregion
+
+    }
+}
