@@ -43,7 +43,7 @@ namespace MelleRel
 {
     [ComVisible(true)]
     [ProgId("MelleRel.LegendManager")]
-    public class MelleRel : ModelessCommand, Services.ILegacyLegendManagerLauncher
+    public class MelleRelCommand : ModelessCommand, Services.ILegacyLegendManagerLauncher
     {
         private const string LegacyLegendManagerProgId = "NORBEMEX_ET_LegendTools.LegendManager";
         private const int CommandCursorType = 126;

@@ -10,7 +10,6 @@ using MelleRel.DomainModel.Legend.Enums;
 using MelleRel.DomainModel.Query;
 using MelleRel.Manager;
 using MelleRel.Manager.Interfaces;
-using MelleRel.Properties;
 
 using log4net;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using MelleRel.DomainModel.Legend;
 using MelleRel.DomainModel.Legend.Configuration;
 using MelleRel.DomainModel.Legend.Enums;
-using MelleRel.DomainModel.Legend.ExceptionResulting.GeomediaExceptions;
 using MelleRel.Manager.Interfaces;
 
 namespace MelleRel.Manager

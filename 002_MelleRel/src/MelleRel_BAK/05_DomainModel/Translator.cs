@@ -48,7 +48,7 @@ namespace MelleRel.DomainModel
         /// <returns></returns>
         public string GetTranslatedString(string key, params string[] parameters)
         {
-            string translatedString = Resources.LegendManager.ResourceManager.GetString(key, _currentDialogLanguage).Replace(@"\n", Environment.NewLine);
+            string translatedString = Resources.LegendManager_en.ResourceManager.GetString(key, _currentDialogLanguage).Replace(@"\n", Environment.NewLine);
             return string.Format(translatedString, parameters);
         }
 

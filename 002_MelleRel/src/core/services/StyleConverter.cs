@@ -63,7 +63,7 @@ namespace MelleRel.Services
                 return null;
             }
 
-            if (affectedObjectDefinition == RepresentationObject.Text || affectedObjectDefinition == RepresentationObject.ObsoleteText)
+            if (affectedObjectDefinition == RepresentationObject.NewText || affectedObjectDefinition == RepresentationObject.ObsoleteText)
             {
                 return ApplyActionToTextStyleRecursively(action, styleDefinition);
             }

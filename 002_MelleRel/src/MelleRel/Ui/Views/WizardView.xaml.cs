@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using MelleRel.Services.NavigationService;
 using MelleRel.Ui.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 

@@ -1,7 +1,6 @@
 using MelleRel.DomainModel;
 using MelleRel.DomainModel.Reporting.Enums;
 using MelleRel.Manager.Interfaces;
-using MelleRel.Ui.Constants.Pages;
 using MelleRel.Ui.Core;
 using MelleRel.Ui.ViewModels.Data;
 using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using MelleRel.Common;
 using MelleRel.DomainModel;
 using MelleRel.Manager.Interfaces;
 using MelleRel.Ui.Adapter;
-using MelleRel.Ui.Constants.Pages;
 using MelleRel.Ui.Core;
 using MelleRel.Ui.ViewModels.Data;
 using MelleRel.Ui.ViewModels.Pages.Base;

@@ -1,6 +1,5 @@
 using MelleRel.Common;
 using MelleRel.Manager.Interfaces;
-using MelleRel.Ui.Constants.Pages;
 using MelleRel.Ui.Core;
 using Microsoft.Xaml.Behaviors.Core;
 using System;

@@ -2,7 +2,6 @@ using MelleRel.Common;
 using MelleRel.DomainModel;
 using MelleRel.DomainModel.Reporting.Enums;
 using MelleRel.Manager.Interfaces;
-using MelleRel.Ui.Constants.Pages;
 using MelleRel.Ui.Core;
 using MelleRel.Ui.ViewModels.Data;
 using System;
@@ -64,7 +63,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             }
             catch (System.Exception ex)
             {
-                Common.Log.Error($"Unexpected error while exporting the queries. Error: {ex.Message}");
+                Log.Error($"Unexpected error while exporting the queries. Error: {ex.Message}");
                 WarningText = _translator.GetTranslatedString("1203");
             }
             finally

@@ -14,7 +14,7 @@ namespace MelleRel.Ui.ViewModels.Pages
         private readonly Translator _translator;
 
         public LegendExportFileOptionPageViewModel(Translator transaltor)
-            : base(UseCaseRelatedDataKey.LegendFile, UseCaseRelatedDataKey.QueryFile, isSaveDialog: false)
+            : base(UseCaseRelatedDataKey.LegendFile, UseCaseRelatedDataKey.QueryFile)
         {
             _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
 

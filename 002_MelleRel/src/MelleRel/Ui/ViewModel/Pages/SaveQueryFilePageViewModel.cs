@@ -11,7 +11,7 @@ namespace MelleRel.Ui.ViewModels.Pages
         private Translator _translator;
 
         public SaveQueryFilePageViewModel(Translator transaltor)
-            :base(UseCaseRelatedDataKey.QueryFile, isSaveDialog: false)
+            :base(UseCaseRelatedDataKey.QueryFile)
         {
             _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
 

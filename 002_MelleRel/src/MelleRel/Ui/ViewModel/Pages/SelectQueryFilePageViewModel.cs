@@ -19,7 +19,7 @@ namespace MelleRel.Ui.ViewModels.Pages
         private bool disposedValue;
 
         public SelectQueryFilePageViewModel(ILegendManager legendManager, Translator transaltor)
-            :base(UseCaseRelatedDataKey.QueryFile, isSaveDialog: false)
+            :base(UseCaseRelatedDataKey.QueryFile)
         {
             _legendManager = legendManager ?? throw new ArgumentNullException(nameof(legendManager));
             _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));

@@ -148,7 +148,7 @@ namespace MelleRel.Ui.ViewModels.Pages
                     e => new QueryErrorInformationViewModel(
                         e.ProcessedItemName,
                         string.Format(
-                            Resources.LegendManager.ResourceManager.GetString(
+                            Resources.LegendManager_en.ResourceManager.GetString(
                                 e.ErrorDetails.ErrorCode.ToString()),
                                 e.ErrorDetails.Parameters))));
         }

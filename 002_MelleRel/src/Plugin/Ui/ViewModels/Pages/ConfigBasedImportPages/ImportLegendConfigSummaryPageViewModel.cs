@@ -2,6 +2,7 @@ namespace MelleRel.Ui.ViewModels.Pages
 {
     #region Using Directives
 
+    using MelleRel.DomainModel;
     using MelleRel.DomainModel.Legend.Configuration;
     using MelleRel.Manager.Interfaces;
     using MelleRel.Ui.Adapter;

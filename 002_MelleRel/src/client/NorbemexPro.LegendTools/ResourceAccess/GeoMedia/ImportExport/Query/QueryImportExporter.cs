@@ -1,5 +1,4 @@
 using System;
-using MelleRel.Common.Logging;
 using MelleRel.DomainModel.Query;
 using MelleRel.Manager.Interfaces;
 using MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes;

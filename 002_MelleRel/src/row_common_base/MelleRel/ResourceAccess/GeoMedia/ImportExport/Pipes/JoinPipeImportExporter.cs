@@ -1,6 +1,5 @@
 using MelleRel.Common;
 using MelleRel.DomainModel.Query;
-using MelleRel.LegendTool_Logging;
 using MelleRel.ResourceAccess.GeoMedia.ImportExport.Common;
 using Intergraph.GeoMedia.GDO;
 using Intergraph.GeoMedia.GeoMedia;
@@ -9,6 +8,8 @@ using GRecordset = Intergraph.GeoMedia.GDO.GRecordset;
 
 namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 {
+    using Query = Intergraph.GeoMedia.PDBPipe.Query;
+
     /// <summary>
     /// Importer class for Pipes of the type EquijoinPipe (Join in GWS)
     /// </summary>

@@ -1,0 +1,7 @@
+namespace MelleRel.Manager.Interfaces
+{
+    public interface ILegendSaveData : ILegendSaveScope
+    {
+        ILegendWrapper LegendBeforeSavingNewEntries { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace MelleRel.Manager.Interfaces
+{
+    public interface ILegendWrapper
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using MelleRel.DomainModel.Query;
+
+namespace MelleRel.ResourceAccess.IO.Builder
+{
+    public interface IPropertyBuilderFactory
+    {
+        IPropertyBuilder GetBuilder(string key, Pipe pipe);
+
+        IPropertyBuilder GetBuilder(string key);
+    }
+}

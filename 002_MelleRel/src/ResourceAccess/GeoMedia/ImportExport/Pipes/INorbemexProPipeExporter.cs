@@ -1,0 +1,7 @@
+namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
+{
+    internal interface INorbemexProPipeExporter
+    {
+        string NorbemexProPipeTypeName { get; }
+    }
+}
