@@ -5,8 +5,8 @@ namespace MelleRel.Common
     /// </summary>
     public enum ExceptionCause
     {
-        PipeCreationFailed = 1101,
-        CreationFailedBecauseConnectionIsMissing = 1102,
-        ReopenRecordsetFailed = 1105
+        ReopenRecordsetFailed = 1101,
+        PipeCreationFailed = 1102,
+        CreationFailedBecauseConnectionIsMissing = 1105
     }
 }

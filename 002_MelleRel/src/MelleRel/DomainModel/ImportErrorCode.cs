@@ -9,6 +9,6 @@ namespace MelleRel.DomainModel
         /// A group entry references a display entry that was not imported: the failure is already listed with
         /// the display entry.
         /// </summary>
-        public const int DuplicateGroupEntries = 1504;
+        public const int DuplicateGroupEntries = 1508;
     }
 }
