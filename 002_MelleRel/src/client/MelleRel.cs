@@ -28,6 +28,7 @@ using log4net.Config;
 using log4net;
 using Microsoft.Extensions.DependencyInjection;
 using System;
+using Exception = System.Exception;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;

@@ -1,6 +1,7 @@
 namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 {
     using System;
+    using Exception = System.Exception;
     using System.Collections.Generic;
     using Common;
     using DomainModel.Query;

@@ -1,6 +1,7 @@
 namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 {
     using System;
+    using Exception = System.Exception;
     using MelleRel.Common;
     using MelleRel.DomainModel.Query;
     using MelleRel.ResourceAccess.GeoMedia.ImportExport.Common;

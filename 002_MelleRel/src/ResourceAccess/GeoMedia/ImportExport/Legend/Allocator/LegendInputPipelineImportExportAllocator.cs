@@ -7,6 +7,7 @@ using MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes;
 
 using Intergraph.GeoMedia.GDO;
 using Intergraph.GeoMedia.PDBPipe;
+using GRecordset = Intergraph.GeoMedia.GDO.GRecordset;
 
 namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend.Allocator
 {

@@ -6,6 +6,7 @@ using MelleRel.ResourceAccess.GeoMedia.ImportExport.Query.Allocator;
 using Intergraph.GeoMedia.GDO;
 using Intergraph.GeoMedia.PClient;
 using Intergraph.GeoMedia.PDBPipe;
+using GRecordset = Intergraph.GeoMedia.GDO.GRecordset;
 
 namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
 {
