@@ -103,8 +103,9 @@ namespace MelleRel
             }
         }
 
+        // ProgIDs are registered on Windows only; elsewhere (Mono) GetTypeFromProgID is not implemented.
         public bool IsLegacyLegendManagerAvailable =>
-            Type.GetTypeFromProgID(LegacyLegendManagerProgId) != null;
+            Environment.OSVersion.Platform == PlatformID.Win32NT && Type.GetTypeFromProgID(LegacyLegendManagerProgId) != null;
 
         public void StartLegacyLegendManagerAfterClose()
         {
