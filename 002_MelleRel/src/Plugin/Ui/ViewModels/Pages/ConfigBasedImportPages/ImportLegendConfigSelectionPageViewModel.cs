@@ -144,7 +144,7 @@ namespace MelleRel.Ui.ViewModels.Pages
         {
             base.OnPropertyChanged(e);
 
-            if (string.IsNullOrEmpty(WarningText))
+            if (_mustBeGreaterThanSpecification.IsSatisfiedBy(ImportScaleToValue))
             {
                 if (e.PropertyName == nameof(ImportScaleToValue) || e.PropertyName == nameof(SelectedConfiguration))
                 {

@@ -36,7 +36,8 @@ namespace MelleRel.Ui.ViewModels.Pages
             var importScale = Parent.GetUseCaseRelatedData<int>(UseCaseRelatedDataKey.ImportScaleToValue);
             var objectQueryAssignments = Parent.GetUseCaseRelatedData<System.Collections.Generic.List<ObjectQueryAssignments>>(UseCaseRelatedDataKey.ObjectQueryAssignments);
 
-            if (!string.IsNullOrEmpty(importConfiguration.QueryFile))
+            IsQueryProcessingRequested = !string.IsNullOrEmpty(importConfiguration.QueryFile);
+            if (IsQueryProcessingRequested)
             {
                 QueryContext = new ProcessingSummaryViewModel(Translator, Translator.GetTranslatedString("QueryImportDetailHeader"));
                 ImportQueryData(importConfiguration.QueryFile);
