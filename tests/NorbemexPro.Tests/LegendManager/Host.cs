@@ -69,7 +69,9 @@ namespace NorbemexPro.Tests.LegendManager
             where TWizard : WizardNavigationViewModel
         {
             dashboardCommand.Execute(null);
-            await Until(() => Dashboard.MainViewViewModel is TWizard wizard && wizard.CurrentPageViewModel != null);
+            // The page is shown before it has been entered; the wizard's status text is empty once it has.
+            await Until(() => Dashboard.MainViewViewModel is TWizard wizard && wizard.CurrentPageViewModel != null
+                && wizard.ProcessingStatusText == string.Empty);
             return (TWizard)Dashboard.MainViewViewModel;
         }
 

@@ -25,7 +25,6 @@ namespace MelleRel.Ui.ViewModels.Pages
         public override async Task EnteringAsync()
         {
             await base.EnteringAsync();
-            SetupPageHeader();
             UpdatePrimaryFileName();
             UpdateSecondaryFileName();
 
@@ -34,6 +33,7 @@ namespace MelleRel.Ui.ViewModels.Pages
                 HasSecondFileSelector = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.IncludeReferencedQueryExport);
             }
 
+            SetupPageHeader();
             CanNavigateNext = CanProcceed();
         }
 

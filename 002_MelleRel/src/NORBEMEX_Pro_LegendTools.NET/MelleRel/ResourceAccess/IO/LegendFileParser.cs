@@ -168,7 +168,7 @@ namespace MelleRel.ResourceAccess.IO
                     }
                     catch (Exception e)
                     {
-                        var failingEntry = xmlElement.Attribute("Name").Value;
+                        var failingEntry = xmlElement.Element("Name").Value;
                         Log.Error("Error while importing legendEntry with name " + failingEntry, e);
                         legendParseErrors.Add(ProcessedItemReference.CreateProcessedQueryReference(
                             failingEntry,

@@ -55,11 +55,11 @@ namespace MelleRel.Ui.ViewModels.Pages
         {
             await base.EnteringAsync();
 
-            SetupPageHeader();
             UpdatePrimaryFileName();
             UpdateSecondaryFileName();
 
             HasSecondFileSelector = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.IncludeReferencedQueryImport);
+            SetupPageHeader();
             CanNavigateNext = CanProcceed();
         }
 
@@ -184,7 +184,7 @@ namespace MelleRel.Ui.ViewModels.Pages
                 isVariablesValid = ValidateSecondaryFileSelection();
             }
 
-            CanNavigateNext = isVariablesValid;
+            CanNavigateNext = isVariablesValid && CanProcceed();
         }
 
         private bool ValidatePrimaryFileSelection()
@@ -214,7 +214,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             try
             {
                 var validatedFileExport = _legendManager.ValidateQueryFile(SecondaryFileName);
-                if (_legendManager.GetVariableSection(PrimaryFileName, validatedFileExport) != null)
+                if (_legendManager.GetVariableSection(SecondaryFileName, validatedFileExport) != null)
                 {
                     WarningText = _translator.GetTranslatedString("LegendImportWarningNoVariableSupportForUseCase");
                     return false;

@@ -55,6 +55,12 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend.Allocator
                 return directExporter;
             }
 
+            if (QueryReferenceImportExporter.RecordsetReferencesAnotherQuery(geoMediaRecordset))
+            {
+                resolvedRecordset = geoMediaRecordset;
+                return QueryReferenceImportExporter;
+            }
+
             var unwrappedResult = this.TryUnwrapToKnownExporter(geoMediaRecordset);
             if (unwrappedResult != null)
             {
