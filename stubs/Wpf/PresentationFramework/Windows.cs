@@ -1,6 +1,8 @@
 // Stand-in for WPF (not WPF): the System.Windows types of PresentationFramework that the Legend Manager's command
-// and view models use, so that they load and run under Mono, which has no WPF. Written from how this project calls
-// them. Nothing can be shown here: loading a view's XAML fails, and a message box gives its default answer.
+// and view models use, and the bases of its views and converters, so that all its types load and run under Mono,
+// which has no WPF. Written from how this project calls them. Nothing can be shown here: loading a view's XAML fails, and a message box gives its default answer.
+using System.Globalization;
+
 namespace System.Windows
 {
     public enum WindowStartupLocation
@@ -83,5 +85,22 @@ namespace System.Windows
         {
             return defaultResult;
         }
+    }
+}
+
+namespace System.Windows.Controls
+{
+    public class UserControl : FrameworkElement
+    {
+    }
+}
+
+namespace System.Windows.Data
+{
+    public interface IValueConverter
+    {
+        object Convert(object value, Type targetType, object parameter, CultureInfo culture);
+
+        object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
 }
