@@ -63,13 +63,14 @@ namespace NorbemexPro.Tests.LegendManager
         }
 
         /// <summary>
-        /// Runs a dashboard command and waits until its wizard shows its first page.
+        /// Runs a dashboard command and waits until its wizard has entered its first page (the wizard's Processing
+        /// reads true again when its navigation has ended).
         /// </summary>
         public async Task<TWizard> OpenAsync<TWizard>(System.Windows.Input.ICommand dashboardCommand)
             where TWizard : WizardNavigationViewModel
         {
             dashboardCommand.Execute(null);
-            await Until(() => Dashboard.MainViewViewModel is TWizard wizard && wizard.CurrentPageViewModel != null);
+            await Until(() => Dashboard.MainViewViewModel is TWizard wizard && wizard.CurrentPageViewModel != null && wizard.Processing);
             return (TWizard)Dashboard.MainViewViewModel;
         }
 

@@ -28,6 +28,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             GRecordset detailGeoMediaRecordset = geoMediaPipelineObject.DetailRecordset;
             PipelineBase detailPipeline = GetInputPipeline(detailGeoMediaRecordset, exporterAllocator);
             exportPipe.DetailPipe = detailPipeline;
+            exportPipe.InputGeometryFieldName = geoMediaPipelineObject.InputGeometryFieldName;
 
             if (geoMediaPipelineObject.DetailGeometryFieldName is string detailGeometryFieldName &&
                 !string.IsNullOrEmpty(detailGeometryFieldName))

@@ -59,6 +59,7 @@ namespace MelleRel.Manager
 
         public ExportFileType ValidateQueryFile(string filePath)
         {
+            _queryImportCache = null;
             return _queryExchangeResourceAccess.GetValidatedFileType(filePath);
         }
 
@@ -74,7 +75,7 @@ namespace MelleRel.Manager
                 throw new InvalidOperationException("The filePath cannot be null or empty.");
             }
 
-            return CanDataBeReturnedFromCache(filePath) == true ? new RequestResult<QueryImportData>(_queryImportCache.CachedItems, _queryImportCache.CachedErrors) : ReadFromFile(filePath, existingVariablesToUse);
+            return existingVariablesToUse == null && CanDataBeReturnedFromCache(filePath) == true ? new RequestResult<QueryImportData>(_queryImportCache.CachedItems, _queryImportCache.CachedErrors) : ReadFromFile(filePath, existingVariablesToUse);
         }
 
         public List<ProcessedItemReference> SaveQueries(List<QueryImportData> queryData)

@@ -33,6 +33,7 @@ namespace MelleRel.DomainModel.Query
 		[XmlArrayItem("SpatialSubsetPipe", Type = typeof(SpatialSubsetPipe))]
 		[XmlArrayItem("SpatialDifferencePipe", Type = typeof(SpatialDifferencePipe))]
 		[XmlArrayItem("SpatialIntersectionPipe", Type = typeof(SpatialIntersectionPipe))]
+		[XmlArrayItem("AggregationPipe", Type = typeof(AggregationPipe))]
 		[XmlArrayItem("IliPipe", Type = typeof(IliPipe))]
 		[XmlArrayItem("IliOldPipe", Type = typeof(IliOldPipe))]
 		[XmlArrayItem("TextPipe", Type = typeof(TextPipe))]

@@ -59,15 +59,17 @@ namespace MelleRel.ResourceAccess.IO.Builder
                 string valueInDoubleQuotes = lineInQueryFile.Split(new[] { '=' }, 2)[1];
 
                 var valueMatch = System.Text.RegularExpressions.Regex.Match(valueInDoubleQuotes, variablePattern);
-                if (valueMatch.Success)
+                while (valueMatch.Success)
                 {
                     string variableName = valueMatch.Groups[1].Value;
 
                     var replaceVariable = variableDefinitions.SingleOrDefault(vd => vd.Name == variableName);
                     if (replaceVariable != null)
                     {
-                        valueInDoubleQuotes = System.Text.RegularExpressions.Regex.Replace(valueInDoubleQuotes, variablePattern, replaceVariable.Value);
+                        valueInDoubleQuotes = System.Text.RegularExpressions.Regex.Replace(valueInDoubleQuotes, System.Text.RegularExpressions.Regex.Escape(valueMatch.Value), replaceVariable.Value);
                     }
+
+                    valueMatch = valueMatch.NextMatch();
                 }
 
                 return valueInDoubleQuotes.Trim();

@@ -52,6 +52,9 @@ namespace MelleRel.DomainModel.Query
         [XmlElement("SpatialIntersectionPipe", typeof(SpatialIntersectionPipe),
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "Input")]
+        [XmlElement("AggregationPipe", typeof(AggregationPipe),
+            Form = System.Xml.Schema.XmlSchemaForm.Qualified,
+            Namespace = "Input")]
         [XmlElement("IliPipe", typeof(IliPipe),
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "Input")]
@@ -129,6 +132,9 @@ namespace MelleRel.DomainModel.Query
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "DetailPipe")]
         [XmlElement("SpatialIntersectionPipe", typeof(SpatialIntersectionPipe),
+            Form = System.Xml.Schema.XmlSchemaForm.Qualified,
+            Namespace = "DetailPipe")]
+        [XmlElement("AggregationPipe", typeof(AggregationPipe),
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "DetailPipe")]
         [XmlElement("IliPipe", typeof(IliPipe),

@@ -22,6 +22,7 @@ namespace MelleRel.DomainModel.Query
         [XmlElement("SpatialSubsetPipe", typeof(SpatialSubsetPipe))]
         [XmlElement("SpatialDifferencePipe", typeof(SpatialDifferencePipe))]
         [XmlElement("SpatialIntersectionPipe", typeof(SpatialIntersectionPipe))]
+        [XmlElement("AggregationPipe", typeof(AggregationPipe))]
         [XmlElement("IliPipe", typeof(IliPipe))]
         [XmlElement("IliOldPipe", typeof(IliOldPipe))]
         [XmlElement("TextPipe", typeof(TextPipe))]

@@ -47,6 +47,9 @@ namespace MelleRel.DomainModel.Query
         [XmlElement("SpatialIntersectionPipe", typeof(SpatialIntersectionPipe),
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "LeftInput")]
+        [XmlElement("AggregationPipe", typeof(AggregationPipe),
+            Form = System.Xml.Schema.XmlSchemaForm.Qualified,
+            Namespace = "LeftInput")]
         [XmlElement("IliPipe", typeof(IliPipe),
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "LeftInput")]
@@ -124,6 +127,9 @@ namespace MelleRel.DomainModel.Query
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "RightInput")]
         [XmlElement("SpatialIntersectionPipe", typeof(SpatialIntersectionPipe),
+            Form = System.Xml.Schema.XmlSchemaForm.Qualified,
+            Namespace = "RightInput")]
+        [XmlElement("AggregationPipe", typeof(AggregationPipe),
             Form = System.Xml.Schema.XmlSchemaForm.Qualified,
             Namespace = "RightInput")]
         [XmlElement("IliPipe", typeof(IliPipe),

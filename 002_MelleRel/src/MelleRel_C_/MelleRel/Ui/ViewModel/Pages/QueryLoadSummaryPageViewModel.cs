@@ -63,11 +63,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             catch (ParseException e)
             {
                 Log.Error(e.Message);
-                string warningText = _translator.GetTranslatedString(e.ErrorCode.ToString(), Array.Empty<string>());
-                if (e.Parameters.Length > 0)
-                {
-                    warningText = string.Format(warningText, e.Parameters);
-                }
+                string warningText = _translator.GetTranslatedString(e.ErrorCode.ToString(), e.Parameters);
 
                 WarningText = warningText;
                 CanNavigateNext = false;

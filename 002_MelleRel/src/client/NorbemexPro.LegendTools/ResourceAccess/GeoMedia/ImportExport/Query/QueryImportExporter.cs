@@ -48,7 +48,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
 
             string queryNameToImport = pipeToImport.Name;
 
-            if (!string.IsNullOrEmpty(pipe.Name) && pipe.Name != pipeToImport.Name)
+            if (pipeToImport.Input is NorbemexProPipe && !string.IsNullOrEmpty(pipe.Name) && pipe.Name != pipeToImport.Name)
             {
                 queryNameToImport = pipe.Name;
             }

@@ -65,7 +65,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             geoMediaSpatialIntersectionPipe.OutputStatusFieldName = pipeToImport.OutputStatusFieldName;
 
             GRecordset geoMediaRecordset = geoMediaSpatialIntersectionPipe.OutputRecordset;
-            geoMediaRecordset.GetExtension("Name");
+            GeoMediaQuery = geoMediaRecordset.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
             AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return geoMediaRecordset;
