@@ -93,11 +93,6 @@ namespace Intergraph.GeoMedia.GeoMedia
             return ((QueryFoldersClass)((QueryFolder)_document.QueryFolder).QuerySubFolders).Add(name);
         }
 
-        public void SetDefaultSpatialFilter(object geometry, int spatialOperator)
-        {
-            ((SpatialFiltersClass)_document.SpatialFilters).Default = new SpatialFilterClass(geometry, spatialOperator);
-        }
-
         /// <summary>
         /// Opens a map window with an empty legend and makes it the active window.
         /// </summary>
@@ -114,16 +109,6 @@ namespace Intergraph.GeoMedia.GeoMedia
         public void RegisterCommand(string progId, Action command = null)
         {
             _commands[progId] = command;
-        }
-
-        /// <summary>
-        /// The output recordset of a pipe that the host runs and this project does not create (such as a Norbemex
-        /// "AddFieldsPipe" with its PipeName): its GetExtension answers the pipe under
-        /// pipeTypeName. It has no records.
-        /// </summary>
-        public GDO.GRecordset CreateHostPipeRecordset(string pipeTypeName, object pipe)
-        {
-            return new GRecordsetClass(pipe, pipeTypeName, () => 0);
         }
 
         public object CreateService(string progId)

@@ -230,21 +230,8 @@ namespace Intergraph.GeoMedia.PClient
         }
     }
 
-    internal class SpatialFilterClass : SpatialFilter
-    {
-        internal SpatialFilterClass(object geometry, int spatialOperator)
-        {
-            Geometry = geometry;
-            Operator = spatialOperator;
-        }
-
-        public object Geometry { get; }
-
-        public int Operator { get; }
-    }
-
     internal class SpatialFiltersClass : SpatialFilters
     {
-        public SpatialFilter Default { get; internal set; }
+        public SpatialFilter Default { get; }
     }
 }

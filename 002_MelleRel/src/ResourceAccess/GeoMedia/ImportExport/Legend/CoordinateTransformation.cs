@@ -2,7 +2,6 @@ using System;
 
 using log4net;
 
-using Intergraph.GeoMedia.GDO;
 using Intergraph.GeoMedia.GeoMedia;
 using Intergraph.GeoMedia.PDBPipe;
 
