@@ -1,6 +1,8 @@
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using MelleRel.DomainModel.Legend.Configuration;
@@ -22,8 +24,8 @@ namespace NorbemexPro.Tests.LegendManager
     public class ConfigurationJobTests
     {
         /// <summary>
-        /// An AV template: the template entry AV_X_Gebaeude (a text in black, 10 pt), the entry Strassen and the group
-        /// Basis that holds both.
+        /// An AV template: the template entry AV_X_Gebaeude (a text in black, 10 pt), the entry Strassen (a dashed line)
+        /// and the group Basis that holds both.
         /// </summary>
         internal const string TemplateLegend = @"<LegendExport xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"">
   <LegendEntries>
@@ -44,6 +46,10 @@ namespace NorbemexPro.Tests.LegendManager
       <OriginatingPipe><ConnectionName>MyConnection</ConnectionName><TableName>STRASSEN</TableName><GeometryFieldName>Geometry</GeometryFieldName></OriginatingPipe>
       <Type>Display</Type><DisplayMode>DisplayModeOn</DisplayMode><GeometryFieldName>Geometry</GeometryFieldName>
       <Purpose>PurposeAll</Purpose><StyleScaling>StyleScalingPaper</StyleScaling>
+      <Style><Name>Linie</Name><StyleProperties>
+        <StyleProperty><Name>StyleType</Name><ValueAdapter><TypeName>System.String</TypeName><Value>Simple Line Style</Value></ValueAdapter></StyleProperty>
+        <StyleProperty><Name>CustomSequence</Name><ValueAdapter><TypeName>System.String</TypeName><Value>GAM_LEGEND_[LINE]:10.0000;2.5000</Value></ValueAdapter></StyleProperty>
+      </StyleProperties></Style>
     </LegendEntryBase>
     <LegendEntryBase xsi:type=""LegendEntry"" Category=""Group"">
       <Name>Basis</Name><Type>Group_1</Type><DisplayMode>DisplayModeOn</DisplayMode><Purpose>PurposeAll</Purpose><StyleScaling>StyleScalingPaper</StyleScaling>
@@ -155,31 +161,42 @@ namespace NorbemexPro.Tests.LegendManager
         [Fact]
         public async Task ImportByConfigurationImportsTheTemplateEntriesForEachLegalStateIntoTheMapWindowsLegend()
         {
-            var host = new Host();
-            var legendFile = host.File("av_template.xml", TemplateLegend);
-            host.File("Gemeinde.xml", Configuration(legendFile, host.File("av_queries.xml", Queries("AV_R_Gebaeude_txt", "AV_P_Gebaeude_txt"))));
-            var wizard = await host.OpenAsync<ImportLegendByConfigurationWizardViewModel>(host.Start().ImportByConfigurationCommand);
+            // A machine whose decimal separator is a comma reads the same decimals in the template.
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var host = new Host();
+                var legendFile = host.File("av_template.xml", TemplateLegend);
+                host.File("Gemeinde.xml", Configuration(legendFile, host.File("av_queries.xml", Queries("AV_R_Gebaeude_txt", "AV_P_Gebaeude_txt"))));
+                var wizard = await host.OpenAsync<ImportLegendByConfigurationWizardViewModel>(host.Start().ImportByConfigurationCommand);
 
-            var selection = Assert.IsType<ImportLegendConfigSelectionPageViewModel>(wizard.CurrentPageViewModel);
-            selection.StorageLocation = host.Folder;
-            selection.SelectedConfiguration = selection.AvailableConfigurations.Single();
-            Assert.Null(selection.WarningText);
-            await Host.NextAsync<LegendImportOptionsPageViewModel>(wizard);
-            var summary = await Host.NextAsync<ImportLegendConfigSummaryPageViewModel>(wizard);
+                var selection = Assert.IsType<ImportLegendConfigSelectionPageViewModel>(wizard.CurrentPageViewModel);
+                selection.StorageLocation = host.Folder;
+                selection.SelectedConfiguration = selection.AvailableConfigurations.Single();
+                Assert.Null(selection.WarningText);
+                await Host.NextAsync<LegendImportOptionsPageViewModel>(wizard);
+                var summary = await Host.NextAsync<ImportLegendConfigSummaryPageViewModel>(wizard);
 
-            Assert.Null(summary.WarningText);
-            Assert.True(summary.IsQueryProcessingRequested);
-            Assert.Equal(new[] { "AV_R_Gebaeude_txt Succeded", "AV_P_Gebaeude_txt Succeded" },
-                summary.QueryContext.ProcessedItems.Select(i => $"{i.ProcessedItemName} {i.State}"));
-            var legend = ((_DMapview)((MapWindow)host.Application.ActiveWindow).MapView).Legend;
-            var entries = Enumerable.Range(1, legend.DisplayEntries.Count).Select(i => (PView.LegendEntry)legend.DisplayEntries[i]).ToList();
-            Assert.Equal(new[] { "AV_R_Gebaeude ModeOn", "AV_P_Gebaeude ModeOn", "Strassen ModeOff" },
-                entries.Select(e => $"{e.Name} {(PView.DisplayModeConstants)e.DisplayMode}"));
-            var group = (PView.LegendEntry)legend.GroupEntries[1];
-            Assert.Equal(new[] { "AV_R_Gebaeude", "AV_P_Gebaeude", "Strassen" },
-                Enumerable.Range(1, group.GroupEntries.Count).Select(i => ((PView.LegendEntry)group.GroupEntries[i]).Name));
-            Assert.Equal(new[] { "FontSize=20 Color=0 FontUnderline=False", "FontSize=20 Color=16711680 FontUnderline=True" },
-                entries.Take(2).Select(e => Style((PView.StyleDefinition)e.Style, "FontSize", "Color", "FontUnderline")));
+                Assert.Null(summary.WarningText);
+                Assert.True(summary.IsQueryProcessingRequested);
+                Assert.Equal(new[] { "AV_R_Gebaeude_txt Succeded", "AV_P_Gebaeude_txt Succeded" },
+                    summary.QueryContext.ProcessedItems.Select(i => $"{i.ProcessedItemName} {i.State}"));
+                var legend = ((_DMapview)((MapWindow)host.Application.ActiveWindow).MapView).Legend;
+                var entries = Enumerable.Range(1, legend.DisplayEntries.Count).Select(i => (PView.LegendEntry)legend.DisplayEntries[i]).ToList();
+                Assert.Equal(new[] { "AV_R_Gebaeude ModeOn", "AV_P_Gebaeude ModeOn", "Strassen ModeOff" },
+                    entries.Select(e => $"{e.Name} {(PView.DisplayModeConstants)e.DisplayMode}"));
+                var group = (PView.LegendEntry)legend.GroupEntries[1];
+                Assert.Equal(new[] { "AV_R_Gebaeude", "AV_P_Gebaeude", "Strassen" },
+                    Enumerable.Range(1, group.GroupEntries.Count).Select(i => ((PView.LegendEntry)group.GroupEntries[i]).Name));
+                Assert.Equal(new[] { "FontSize=20 Color=0 FontUnderline=False", "FontSize=20 Color=16711680 FontUnderline=True" },
+                    entries.Take(2).Select(e => Style((PView.StyleDefinition)e.Style, "FontSize", "Color", "FontUnderline")));
+                Assert.Equal("CustomSequence=GAM_LEGEND_[LINE]:10;2.5", Style((PView.StyleDefinition)entries[2].Style, "CustomSequence"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         private static string Style(PView.StyleDefinition style, params string[] names)

@@ -63,8 +63,7 @@ namespace NorbemexPro.Tests.LegendManager
         }
 
         /// <summary>
-        /// Runs a dashboard command and waits until its wizard has entered its first page (the wizard's Processing
-        /// reads true again when its navigation has ended).
+        /// Runs a dashboard command and waits until its wizard has entered its first page.
         /// </summary>
         public async Task<TWizard> OpenAsync<TWizard>(System.Windows.Input.ICommand dashboardCommand)
             where TWizard : WizardNavigationViewModel

@@ -36,6 +36,10 @@ Gebaeude
             var strassen = source.AddDisplayEntry("Strassen", source.AddQuery("Strassen", "STRASSEN"));
             strassen.DisplayMode = (int)DisplayModeConstants.ModeScaled;
             strassen.SetDisplayScaleRange(500, 5000);
+            var sides = (Intergraph.GeoMedia.PDBPipe.GMProperty)source.Application.CreateService("GeoMedia.GMProperty");
+            sides.Name = "Seiten";
+            sides.Value = new[] { "Nord", "Sued" };
+            strassen.PropertySet.Append(sides);
             source.AddGroupEntry("Basis", gebaeude);
             source.Legend().GroupEntries.Append(strassen);
             var file = source.Folder + "/legend.xml";
@@ -48,6 +52,7 @@ Gebaeude
 
             Assert.True(saved.IsNewLegendConsistent());
             Assert.Equal(Describe(source.Legend()), Describe(target.Legend()));
+            Assert.Equal(sides.Value, Entries(target.Legend().DisplayEntries)[1].PropertySet["Seiten"].Value);
         }
 
         [Theory]

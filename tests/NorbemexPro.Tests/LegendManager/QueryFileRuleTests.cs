@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using MelleRel;
+using MelleRel.DomainModel;
 using MelleRel.DomainModel.Query;
+using MelleRel.DomainModel.Variable;
 using MelleRel.Manager.Interfaces;
+using MelleRel.ResourceAccess.IO.Builder;
 using MelleRel.Ui.ViewModels;
 using MelleRel.Ui.ViewModels.Pages;
 using Microsoft.Extensions.DependencyInjection;
@@ -193,6 +199,53 @@ Test
 
             Assert.Equal("The selected file is not a query file (file type 'NORBEMEX Pro Texte').", loaded.WarningText);
             Assert.False(wizard.CanNavigateNext);
+        }
+
+        [Fact]
+        public void QueriesThatReferenceEachOtherAreNotImportedAndAQueryThatAlsoReferencesItselfIsImportedAfterTheOther()
+        {
+            var host = new Host();
+            var manager = Manager(host);
+            var cycle = Assert.Throws<MelleRel.Common.ImportException>(() => manager.ImportQueries(
+                host.File("cycle.txt", Header + "A\n  p=AttributeFilterPipe\n    f=X = 1\n    q=B\nB\n  p=AttributeFilterPipe\n    f=X = 2\n    q=A\n")));
+            Assert.Equal(1104, cycle.ErrorCode);
+
+            var imported = manager.ImportQueries(host.File("self.txt",
+                Header + "Rest\n  p=SpatialDifferencePipe\n    i=Geometry\n    mg=Geometry\n    og=Rest\n    q=Rest\n    q=Basis\n" + Basis));
+            Assert.Equal(new[] { "Basis", "Strassen", "Rest" }, imported.Select(i => i.ProcessedItemName));
+        }
+
+        [Fact]
+        public void AnEmptyLineBetweenTheLinesOfAQueryIsSkipped()
+        {
+            var builder = Services(new Host()).GetRequiredService<IQueryBuilder>();
+
+            var query = builder.BuildQuery("Test\n  d=Danach leer\n\n  p=AttributeFilterPipe\n    f=A = 1\n    q=Basis\n",
+                new List<VariableDefinition>(), new FileVersion("24-01-01.0.B"), out var errors);
+
+            Assert.Empty(errors);
+            Assert.Equal("A = 1", ((AttributeFilterPipe)query.Input).Filter);
+        }
+
+        [Fact]
+        public void AnOldQueryFileIsReadTheSameWithADecimalCommaAndWithAVersionOfOtherDigitCounts()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var host = new Host();
+                var file = host.File("queries.txt", "9-12-31.0.B\nNORBEMEX Pro Queries\nTest\n  p=MovePipe\n    dx=1.5\n    q=Basis\n");
+
+                var move = (MovePipe)Manager(host).ReadQueryFile(file, null).SuccessfulItems.Single().QueryFromFile.Input;
+
+                // 9-12-31 is older than 17-10-16: its pipes keep their PropertiesControlProgID.
+                Assert.Equal((1.5, true), (move.DeltaX, move.DoesPipeSupportProgId));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -45,8 +47,21 @@ Gebaeude_Gross
     q=Gebaeude
 ");
             var wizard = await host.OpenAsync<ImportQueriesWizardViewModel>(host.Start().ImportQueriesCommand);
+            Assert.False(wizard.Processing);
             ((SelectQueryFilePageViewModel)wizard.CurrentPageViewModel).PrimaryFileName = file;
+            // The view binds to a page when it is shown, before the page is entered.
+            var shown = new List<string>();
+            wizard.PropertyChanged += (_, e) =>
+            {
+                if (e.PropertyName == nameof(wizard.CurrentPageViewModel) && wizard.CurrentPageViewModel is VariableEditorPageViewModel page)
+                {
+                    page.PropertyChanged += (__, p) => shown.Add(p.PropertyName);
+                    (page.VariableDefinitions as INotifyCollectionChanged).CollectionChanged += (__, c) => shown.Add(c.Action.ToString());
+                }
+            };
             var variables = await Host.NextAsync<VariableEditorPageViewModel>(wizard);
+            Assert.Equal("Gemeinde waehlen", variables.Title);
+            Assert.Subset(new HashSet<string>(shown), new HashSet<string> { "Title", "Add" });
             variables.VariableDefinitions.Single(v => v.Name == "GEM").Value = "230";
             var loaded = await Host.NextAsync<QueryLoadSummaryPageViewModel>(wizard);
             Assert.Equal(new[] { "Gebaeude", "Gebaeude_Gross" }, loaded.QueryDataToImport.Select(q => q.QueryName));

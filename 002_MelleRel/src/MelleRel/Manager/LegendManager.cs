@@ -109,19 +109,26 @@ namespace MelleRel.Manager
             var ranking = new Dictionary<DomainModel.Query.Query, int>();
             foreach (var query in queriesToImport)
             {
-                CalculateMaxRankingByQueryReferencesRecursively(ranking, query, queriesToImport);
+                CalculateMaxRankingByQueryReferencesRecursively(ranking, query, queriesToImport, new HashSet<DomainModel.Query.Query>());
             }
 
             return ranking.OrderBy(pair => pair.Value).Select(pair => pair.Key).ToList();
         }
 
-        private static void CalculateMaxRankingByQueryReferencesRecursively(Dictionary<DomainModel.Query.Query, int> ranking, DomainModel.Query.Query currentQuery, List<DomainModel.Query.Query> allQueryList)
+        private static void CalculateMaxRankingByQueryReferencesRecursively(Dictionary<DomainModel.Query.Query, int> ranking, DomainModel.Query.Query currentQuery, List<DomainModel.Query.Query> allQueryList,
+            HashSet<DomainModel.Query.Query> queriesBeingRanked)
         {
             try
             {
                 if (ranking.ContainsKey(currentQuery))
                 {
                     return;
+                }
+
+                // A query that is reached again while its references are ranked is part of a cycle.
+                if (!queriesBeingRanked.Add(currentQuery))
+                {
+                    throw new Common.ImportException(1104, currentQuery.Name);
                 }
 
                 if (!currentQuery.DependingQueryNames.Any() || currentQuery.DependingQueryNames.Count == 1 && currentQuery.DependingQueryNames[0] == currentQuery.Name)
@@ -139,13 +146,14 @@ namespace MelleRel.Manager
                 foreach (var queryName in currentQuery.DependingQueryNames)
                 {
                     var queryToRank = allQueryList.FirstOrDefault(q => q.Name == queryName);
-                    if (queryToRank != null)
+                    if (queryToRank != null && queryName != currentQuery.Name)
                     {
-                        CalculateMaxRankingByQueryReferencesRecursively(ranking, queryToRank, allQueryList);
+                        CalculateMaxRankingByQueryReferencesRecursively(ranking, queryToRank, allQueryList, queriesBeingRanked);
                     }
                 }
 
-                CalculateMaxRankingByQueryReferencesRecursively(ranking, currentQuery, allQueryList);
+                queriesBeingRanked.Remove(currentQuery);
+                CalculateMaxRankingByQueryReferencesRecursively(ranking, currentQuery, allQueryList, queriesBeingRanked);
             }
             catch (Exception e)
             {
@@ -167,7 +175,7 @@ namespace MelleRel.Manager
 
         private static bool AreAllAvailableReferencedQueriesRanked(Dictionary<DomainModel.Query.Query, int> ranking, DomainModel.Query.Query query, List<DomainModel.Query.Query> allQueryList)
         {
-            return query.DependingQueryNames.All(n => ranking.Keys.Any(q => q.Name == n) || allQueryList.FirstOrDefault(q => q.Name == n) == null);
+            return query.DependingQueryNames.All(n => n == query.Name || ranking.Keys.Any(q => q.Name == n) || allQueryList.FirstOrDefault(q => q.Name == n) == null);
         }
 
         public List<ProcessedItemReference> ExportQueries(string filePath, List<string> selectedQueryNames)

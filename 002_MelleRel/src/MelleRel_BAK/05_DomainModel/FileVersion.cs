@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace MelleRel.DomainModel
 {
@@ -52,13 +53,13 @@ namespace MelleRel.DomainModel
 
         public static bool operator ==(FileVersion left, FileVersion right)
         {
-            if (left.Equals(right)) return true;
+            if (Equals(left, right)) return true;
             return false;
         }
 
         public static bool operator !=(FileVersion left, FileVersion right)
         {
-            if (left.Equals(right)) return false;
+            if (Equals(left, right)) return false;
             return true;
         }
 
@@ -80,12 +81,15 @@ namespace MelleRel.DomainModel
         {
             if (left._version == null) return false;
             if (right._version == null) return true;
-            for (int i = 0; i < left._version.Length; i++)
+            // Numbers are padded to one width, so that 10 compares after 9.
+            var leftVersion = Regex.Replace(left._version, @"\d+", m => m.Value.PadLeft(10, '0'));
+            var rightVersion = Regex.Replace(right._version, @"\d+", m => m.Value.PadLeft(10, '0'));
+            for (int i = 0; i < leftVersion.Length; i++)
             {
-                char leftChar = left._version[i];
-                if (right._version.Length > i)
+                char leftChar = leftVersion[i];
+                if (rightVersion.Length > i)
                 {
-                    char rightChar = right._version[i];
+                    char rightChar = rightVersion[i];
 
                     if (leftChar > rightChar) return true;
                     if (leftChar < rightChar) return false;

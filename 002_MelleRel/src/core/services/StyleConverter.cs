@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using MelleRel.Common.Extensions;
@@ -289,11 +290,12 @@ namespace MelleRel.Services
                     var valueString = (string) value.GetRealValue();
                     Log.Debug($"Old value {valueString}");
                     // Legend Language is like "GAM_LEGEND_[LINE]:10.0000;10.0000;3.0000;10.0000;2.0000;10.0000"
-                    var parts = valueString.Split(';');
+                    var prefixLength = valueString.LastIndexOf(':') + 1;
+                    var parts = valueString.Substring(prefixLength).Split(';');
                     var newValues = new List<double>();
                     foreach (var part in parts)
                     {
-                        if (double.TryParse(part, out var parsedValue))
+                        if (double.TryParse(part, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var parsedValue))
                         {
                             parsedValue *= factor;
                             newValues.Add(parsedValue);
@@ -302,7 +304,7 @@ namespace MelleRel.Services
 
                     if (newValues.Any())
                     {
-                        var newValueString = string.Join(";", newValues);
+                        var newValueString = valueString.Substring(0, prefixLength) + string.Join(";", newValues.Select(v => v.ToString(CultureInfo.InvariantCulture)));
 
                         Log.Info($"Assign ValueDefinition with new value {newValueString}");
                         property.ValueDefinition = new ValueAdapter(newValueString);

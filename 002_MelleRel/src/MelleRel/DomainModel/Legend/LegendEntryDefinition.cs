@@ -166,7 +166,7 @@ namespace MelleRel.DomainModel.Legend
 
             if (GetRealType() == typeof(string[]))
             {
-                return Value.Split(',').ToArray();
+                return Value.Split(new[] { ", " }, StringSplitOptions.None).ToArray();
             }
 
             var typeConverter = TypeDescriptor.GetConverter(GetRealType());

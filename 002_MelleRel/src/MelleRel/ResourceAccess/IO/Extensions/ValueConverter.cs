@@ -1,3 +1,4 @@
+using System.Globalization;
 using MelleRel.Common;
 
 namespace MelleRel.ResourceAccess.IO.Extensions
@@ -61,7 +62,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
 
         public static double ToDoubleConverter(this string valueToConvert, string propertyKey)
         {
-            if (double.TryParse(valueToConvert, out var doubleValue))
+            if (double.TryParse(valueToConvert, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var doubleValue))
             {
                 return doubleValue;
             }
@@ -71,7 +72,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
 
         public static float ToFloatConverter(this string valueToConvert, string propertyKey)
         {
-            if (float.TryParse(valueToConvert, out var floatValue))
+            if (float.TryParse(valueToConvert, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var floatValue))
             {
                 return floatValue;
             }

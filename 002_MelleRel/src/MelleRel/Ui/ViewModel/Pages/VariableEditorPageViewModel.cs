@@ -8,7 +8,8 @@ namespace MelleRel.Ui.ViewModels.Pages
 {
     public class VariableEditorPageViewModel : WizardPageViewModel
     {
-        private Collection<VariableDefinition> _variableDefinitions = new Collection<VariableDefinition>();
+        private Collection<VariableDefinition> _variableDefinitions = new ObservableCollection<VariableDefinition>();
+        private string _title;
 
         public override async Task EnteringAsync()
         {
@@ -21,7 +22,11 @@ namespace MelleRel.Ui.ViewModels.Pages
             variablesSection.VariableDefinitions.ToList().ForEach(d => _variableDefinitions.Add(d));
         }
 
-        public string Title { get; private set; }
+        public string Title
+        {
+            get => _title;
+            private set => SetProperty(ref _title, value);
+        }
 
         public Collection<VariableDefinition> VariableDefinitions
         {

@@ -74,7 +74,7 @@ namespace MelleRel.ResourceAccess.IO.Builder
             {
                 var queryLine = queryLineQueue.Peek();
                 level = queryLine.TakeWhile(c => c == ' ').Count();
-                if (level <= nestingLevel)
+                if (level <= nestingLevel && !string.IsNullOrEmpty(queryLine))
                 {
                     Log.Debug($"Current line {queryLine} is on a lower level {level} then the recurrsion {nestingLevel}");
                     break;

@@ -84,7 +84,7 @@ namespace MelleRel.Ui.Core
         {
             get
             {
-                return string.IsNullOrEmpty(ProcessingStatusText);
+                return !string.IsNullOrEmpty(ProcessingStatusText);
             }
             set
             {
