@@ -12,17 +12,16 @@ namespace NORBEMEX_LB_OIDSVR
         static void Main(string[] args)
         {
             Program p = new Program();
-            p.program(args);
+            p.Run(args);
         }
 
-        // c/r
-        private void cr()
+        private void Copyright()
         {
             System.Console.WriteLine("NORBEMEX Pro Standardoid Server. (copyright 2016-2022 Example Software Ltd. (c) 2023-2025 Sample Systems Ltd.)");
         }
         private void Usage()
         {
-            cr();
+            Copyright();
             System.Console.WriteLine("Usage:");
             System.Console.WriteLine("");
             System.Console.WriteLine("  NORBEMEX_Pro_OIDServer <Url to Listen> <Path to Database Files>");
@@ -31,14 +30,14 @@ namespace NORBEMEX_LB_OIDSVR
             System.Console.WriteLine("http://localhost:61777/my_own_oids (local use only) or");
             System.Console.WriteLine("http://*:7654/my_oid_service (needs admin rights)");
         }
-        private void program(string[] args)
+        private void Run(string[] args)
         {
             if (args.Length < 2)
             {
                 Usage();
                 return;
             }
-            cr();
+            Copyright();
             mServiceUrl =  args[0];
             mLocation =  args[1];
             mDebug = false;
