@@ -10,7 +10,7 @@ namespace MelleRel.Common
 
         private static Stopwatch _instance = null;
 
-        private static long _elapsedSinceLastRequest = 0;
+        private static long _elapsedAtLastRequest = 0;
 
         private static Stopwatch Instance
          {
@@ -42,8 +42,8 @@ namespace MelleRel.Common
            
             var nowMilliseconds = Instance.ElapsedMilliseconds;
 
-            var lastRequestMilliseconds = nowMilliseconds - _elapsedSinceLastRequest;
-            _elapsedSinceLastRequest += lastRequestMilliseconds;
+            var lastRequestMilliseconds = nowMilliseconds - _elapsedAtLastRequest;
+            _elapsedAtLastRequest += lastRequestMilliseconds;
 
             var lastRequestSeconds = lastRequestMilliseconds / 1000;
             var nowSeconds = nowMilliseconds / 1000;

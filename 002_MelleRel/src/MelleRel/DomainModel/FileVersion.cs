@@ -106,8 +106,8 @@ namespace MelleRel.DomainModel
         public static bool operator <(FileVersion left, FileVersion right)
         {
             bool isEqual = left.Equals(right);
-            bool biggerThen = left > right;
-            return !isEqual && !biggerThen;
+            bool isGreater = left > right;
+            return !isEqual && !isGreater;
         }
         
         #endregion

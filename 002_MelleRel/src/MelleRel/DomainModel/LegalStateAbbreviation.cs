@@ -25,7 +25,7 @@ namespace MelleRel.DomainModel
             return (new List<LegalState> { states.First(l => l == LegalState.R), states.First(l => l == LegalState.RO), states.First(l => l == LegalState.P), states.First(l => l == LegalState.PO), states.First(l => l == LegalState.M), states.First(l => l == LegalState.MO), states.First(l => l == LegalState.E) }).Select(ls => translator.GetTranslatedEnumValue(ls)).ToList();
         }
 
-        internal string GetLanguageDependingAbbrevationForState(LegalState configuredLegalState)
+        internal string GetLanguageDependingAbbreviationForState(LegalState configuredLegalState)
         {
             Translator translatorLanguage = new Translator(_cultureInfo);
             return translatorLanguage.GetTranslatedEnumValue(configuredLegalState);
@@ -33,8 +33,8 @@ namespace MelleRel.DomainModel
        
         public override string ToString()
         {
-            string abbrevations = string.Join(",", LanguageSpecificLegalStateAbbreviations());
-            return $"({GetAbbreviationLanguage.DisplayName}) - {abbrevations}";
+            string abbreviations = string.Join(",", LanguageSpecificLegalStateAbbreviations());
+            return $"({GetAbbreviationLanguage.DisplayName}) - {abbreviations}";
         }
 
         public override bool Equals(object obj)

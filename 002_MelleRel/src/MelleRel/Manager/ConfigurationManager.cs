@@ -33,7 +33,7 @@ namespace MelleRel.Manager
         public List<RepresentationConfiguration> GetAvailableRepresentationConfigurations()
         {
             var newText = new RepresentationConfiguration(RepresentationAction.Underline, RepresentationObject.NewText);
-            var obsoileText = new RepresentationConfiguration(RepresentationAction.Strikethrough, RepresentationObject.ObsoleteText);
+            var obsoleteText = new RepresentationConfiguration(RepresentationAction.Strikethrough, RepresentationObject.ObsoleteText);
             var obsoleteSymbols =
                 new RepresentationConfiguration(RepresentationAction.Strikethrough,
                     RepresentationObject.ObsoleteSymbols);
@@ -41,7 +41,7 @@ namespace MelleRel.Manager
                 new RepresentationConfiguration(RepresentationAction.Strikethrough,
                     RepresentationObject.ObsoleteBorders);
 
-            return new List<RepresentationConfiguration>() { newText, obsoileText, obsoleteSymbols, obsoleteBorders };
+            return new List<RepresentationConfiguration>() { newText, obsoleteText, obsoleteSymbols, obsoleteBorders };
         }
 
         public List<LegendEntryConfiguration> ComposeLegendEntryConfiguration(string legendFile, List<LegendEntryConfiguration> availableEntryConfigurations)
@@ -95,20 +95,20 @@ namespace MelleRel.Manager
         {
             List<LegendEntryConfiguration> result = new List<LegendEntryConfiguration>();
 
-            foreach (LegendEntryBase loadedDispaleEntry in allLoadedDisplayEntries)
+            foreach (LegendEntryBase loadedDisplayEntry in allLoadedDisplayEntries)
             {
-                LegendEntryConfiguration availabelConfig = availableEntryConfigurations?.FirstOrDefault(ac => ac.LegendEntryName == loadedDispaleEntry.Name);
-                if (availabelConfig != null)
+                LegendEntryConfiguration availableConfig = availableEntryConfigurations?.FirstOrDefault(ac => ac.LegendEntryName == loadedDisplayEntry.Name);
+                if (availableConfig != null)
                 {
-                    result.Add(availabelConfig);
+                    result.Add(availableConfig);
                 }
-                else if (_avTemplateConverter.IsTemplateEntryName(loadedDispaleEntry.Name))
+                else if (_avTemplateConverter.IsTemplateEntryName(loadedDisplayEntry.Name))
                 {
-                    result.Add(new LegendEntryConfiguration(loadedDispaleEntry.Name, DefaultLegalStates));
+                    result.Add(new LegendEntryConfiguration(loadedDisplayEntry.Name, DefaultLegalStates));
                 }
                 else
                 {
-                    result.Add(new LegendEntryConfiguration(loadedDispaleEntry.Name));
+                    result.Add(new LegendEntryConfiguration(loadedDisplayEntry.Name));
                 }
             }
             return result;

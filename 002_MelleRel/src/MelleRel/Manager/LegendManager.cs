@@ -165,12 +165,12 @@ namespace MelleRel.Manager
         private static void AddQueryRankBasedOnMaxRankingOfReferencedQueries(Dictionary<DomainModel.Query.Query, int> ranking, DomainModel.Query.Query query)
         {
             var referencedQueryRanks = ranking.Where(pair => query.DependingQueryNames.Contains(pair.Key.Name)).ToList();
-            var maxRankingInRefenceQueries = 0;
+            var maxRankingInReferencedQueries = 0;
             if (referencedQueryRanks.Any())
             {
-                maxRankingInRefenceQueries = referencedQueryRanks.Max(pair => pair.Value);
+                maxRankingInReferencedQueries = referencedQueryRanks.Max(pair => pair.Value);
             }
-            ranking.Add(query, maxRankingInRefenceQueries + 1);
+            ranking.Add(query, maxRankingInReferencedQueries + 1);
         }
 
         private static bool AreAllAvailableReferencedQueriesRanked(Dictionary<DomainModel.Query.Query, int> ranking, DomainModel.Query.Query query, List<DomainModel.Query.Query> allQueryList)
@@ -180,9 +180,9 @@ namespace MelleRel.Manager
 
         public List<ProcessedItemReference> ExportQueries(string filePath, List<string> selectedQueryNames)
         {
-            var groundworksQueryListRequestResult = _geoMediaResourceAccess.LoadAllQueriesByName(selectedQueryNames, true);
-            var logOutput = groundworksQueryListRequestResult.FailedItems;
-            var queryExportLogData = _queryExchangeResourceAccess.ExportQueries(groundworksQueryListRequestResult.SuccessfulItems, filePath);
+            var geoMediaQueryListRequestResult = _geoMediaResourceAccess.LoadAllQueriesByName(selectedQueryNames, true);
+            var logOutput = geoMediaQueryListRequestResult.FailedItems;
+            var queryExportLogData = _queryExchangeResourceAccess.ExportQueries(geoMediaQueryListRequestResult.SuccessfulItems, filePath);
             logOutput.AddRange(queryExportLogData);
             return logOutput;
         }
@@ -190,9 +190,9 @@ namespace MelleRel.Manager
         public List<ProcessedItemReference> ExportLegend(LegendExportOptions exportOptions)
         {
             Log.Debug(string.Format("Export legend started with options: {0}", exportOptions));
-            var groundworksLegendRequestResult = _geoMediaResourceAccess.LoadLegendEntries(exportOptions.ExportOnlyVisibleLegendEntries);
-            var logOutput = groundworksLegendRequestResult.FailedItems;
-            var legendEntriesToExport = groundworksLegendRequestResult.SuccessfulItems;
+            var geoMediaLegendRequestResult = _geoMediaResourceAccess.LoadLegendEntries(exportOptions.ExportOnlyVisibleLegendEntries);
+            var logOutput = geoMediaLegendRequestResult.FailedItems;
+            var legendEntriesToExport = geoMediaLegendRequestResult.SuccessfulItems;
 
             if (exportOptions.CreateTemplateForAvEntries)
             {
@@ -215,9 +215,9 @@ namespace MelleRel.Manager
                     referencedQueryNames = legendEntriesToExport.Where(e => e.Category == LegendCategory.Display).Cast<LegendEntry>().SelectMany(e => e.Input.DependingQueryNames).Distinct();
                 }
 
-                var groundworksQueryListRequestResult = _geoMediaResourceAccess.LoadAllQueriesByName(referencedQueryNames, true);
-                var queryExportLogData = _queryExchangeResourceAccess.ExportQueries(groundworksQueryListRequestResult.SuccessfulItems, exportOptions.QueryFileName);
-                queryExportLogData.AddRange(groundworksQueryListRequestResult.FailedItems);
+                var geoMediaQueryListRequestResult = _geoMediaResourceAccess.LoadAllQueriesByName(referencedQueryNames, true);
+                var queryExportLogData = _queryExchangeResourceAccess.ExportQueries(geoMediaQueryListRequestResult.SuccessfulItems, exportOptions.QueryFileName);
+                queryExportLogData.AddRange(geoMediaQueryListRequestResult.FailedItems);
                 logOutput.AddRange(queryExportLogData);
             }
 
@@ -235,10 +235,10 @@ namespace MelleRel.Manager
             return SaveLegendEntries(legendEntriesFromFile.SuccessfulItems, importOptions, legendEntriesFromFile.FailedItems);
         }
 
-        public ILegendSaveScope ImportLegend(int scaleToValue, ImportConfiguration importConfig, LegendImportOptions importOptions, List<ObjectQueryAssignments> objectQueryAssignementConfiguration)
+        public ILegendSaveScope ImportLegend(int scaleToValue, ImportConfiguration importConfig, LegendImportOptions importOptions, List<ObjectQueryAssignments> objectQueryAssignmentConfiguration)
         {
             var legendEntriesFromFile = _legendExchangeResourceAccess.ImportLegendEntries(importConfig.LegendFile);
-            var legendEntriesToImport = _avConverter.FromTemplateToEntries(scaleToValue, legendEntriesFromFile.SuccessfulItems, importConfig, objectQueryAssignementConfiguration);
+            var legendEntriesToImport = _avConverter.FromTemplateToEntries(scaleToValue, legendEntriesFromFile.SuccessfulItems, importConfig, objectQueryAssignmentConfiguration);
             return SaveLegendEntries(legendEntriesToImport, importOptions, legendEntriesFromFile.FailedItems);
         }
 
@@ -284,11 +284,11 @@ namespace MelleRel.Manager
         private RequestResult<QueryImportData> ReadFromFile(string filePath, VariableSection existingVariablesToUse)
         {
             var queryReadResultFromFile = ImportQueriesFromFile(filePath, existingVariablesToUse);
-            var queriesReadFromFile = EvaluateAllreadyExistingQueries(filePath, queryReadResultFromFile);
+            var queriesReadFromFile = EvaluateAlreadyExistingQueries(filePath, queryReadResultFromFile);
             return new RequestResult<QueryImportData>(queriesReadFromFile, queryReadResultFromFile.FailedItems);
         }
 
-        private List<QueryImportData> EvaluateAllreadyExistingQueries(string filePath, RequestResult<DomainModel.Query.Query> queryReadResultFromFile)
+        private List<QueryImportData> EvaluateAlreadyExistingQueries(string filePath, RequestResult<DomainModel.Query.Query> queryReadResultFromFile)
         {
             var queriesReadFromFile = queryReadResultFromFile.SuccessfulItems;
             var queryNames = _geoMediaResourceAccess.GetAllAvailableQueryNames();

@@ -49,18 +49,18 @@ namespace MelleRel.Services
 		{
 			Log.Info($"Start converting {legendEntriesToConvert.Count} Av legend entries to template entries.");
 
-			System.Collections.Generic.List<string> allDiaplayEntryNames =
+			System.Collections.Generic.List<string> allDisplayEntryNames =
 				legendEntriesToConvert.Where(l => l.Category == LegendCategory.Display)
 									  .Select(le => le.Name)
 									  .ToList();
 
 			System.Collections.Generic.List<string> avLegendEntryNamesForTemplate =
-				this.FindPrioritizedAvLegendEntryNames(allDiaplayEntryNames, avLegalStateAbbreviation);
+				this.FindPrioritizedAvLegendEntryNames(allDisplayEntryNames, avLegalStateAbbreviation);
 
 			string avLegendNamePattern = this.LegendEntryNameRegexPattern(avLegalStateAbbreviation);
 
 			System.Collections.Generic.List<string> displayEntryNamesForTemplate =
-				this.FindLegendEntryNamesForAvTemplateExport(allDiaplayEntryNames, avLegendEntryNamesForTemplate, avLegendNamePattern,
+				this.FindLegendEntryNamesForAvTemplateExport(allDisplayEntryNames, avLegendEntryNamesForTemplate, avLegendNamePattern,
 					out System.Collections.Generic.List<string> sortOutEntryNames);
 
 			System.Collections.Generic.List<LegendEntryBase> templateEntries =
@@ -73,13 +73,13 @@ namespace MelleRel.Services
 		}
 
 		public System.Collections.Generic.List<LegendEntryBase> FromTemplateToEntries(int scaleToValue, System.Collections.Generic.List<LegendEntryBase> templateEntries, ImportConfiguration importConfig,
-			System.Collections.Generic.List<ObjectQueryAssignments> objectQueryAssignementConfiguration)
+			System.Collections.Generic.List<ObjectQueryAssignments> objectQueryAssignmentConfiguration)
 		{
 			Log.Info($"Start converting {templateEntries.Count} template legend entries to Av entries.");
 
 			ScaleFactors scaleFactors = GetScaleFactors(scaleToValue, importConfig);
 
-			_objectDefinitionService = _serviceFactory.CreateService(objectQueryAssignementConfiguration);
+			_objectDefinitionService = _serviceFactory.CreateService(objectQueryAssignmentConfiguration);
 
 			System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<LegendEntryBase>> templateToAvNameDictionary =
 													new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<LegendEntryBase>>();
@@ -100,7 +100,7 @@ namespace MelleRel.Services
 				LegendEntry scaledTemplateEntry = (LegendEntry)templateEntry.Copy();
 				ApplyStyleConversionRecursively(scaledTemplateEntry, scaleFactors);
 
-				scaledTemplateEntry.IsDisplayed(avEntryConfiguration.Display);
+				scaledTemplateEntry.SetDisplayed(avEntryConfiguration.Display);
 
 				System.Collections.Generic.List<RepresentationConfiguration> representationConfigurations =
 					importConfig.RepresenationConfigurations;
@@ -164,7 +164,7 @@ namespace MelleRel.Services
 			foreach (LegendEntryBase group in templateEntries.Where(g => g.Category == LegendCategory.Group).ToList())
 			{
 				Log.Info($"Replace template entries in groupe entry {group.Name}");
-				var replacedGroup = group.ReplaceTemplateReferece(templateToAvNameDictionary);
+				var replacedGroup = group.ReplaceTemplateReference(templateToAvNameDictionary);
 				allReplacedEntries.AddRange(replacedGroup);
 			}
 
@@ -196,7 +196,7 @@ namespace MelleRel.Services
 					LegendEntry stateDependentLegendEntry = (LegendEntry)avLegendEntry.Copy();
 
 					string currentTemplateStatePart = ComposeAvLegendNameReplacement(AvTemplateConverter.TemplateStateReplacementCharacter);
-					string currentLegalStatePart = ComposeAvLegendNameReplacement(legalStateAbbreviation.GetLanguageDependingAbbrevationForState(configuredLegalState));
+					string currentLegalStatePart = ComposeAvLegendNameReplacement(legalStateAbbreviation.GetLanguageDependingAbbreviationForState(configuredLegalState));
 					stateDependentLegendEntry.ReplaceInAllNames(currentTemplateStatePart, currentLegalStatePart);
 					AssignAvailableQueryReferenceNameForPossibleWrongNameFromTemplateReplacement(stateDependentLegendEntry);
 
@@ -306,9 +306,9 @@ namespace MelleRel.Services
 		{
 			foreach (var subEntry in subEntries)
 			{
-				if (subEntry is LegendEntry subDportEntry)
+				if (subEntry is LegendEntry subLegendEntry)
 				{
-					ApplyStateSpecificColorChangesRecursively(ref subDportEntry, color);
+					ApplyStateSpecificColorChangesRecursively(ref subLegendEntry, color);
 				}
 			}
 		}
@@ -345,9 +345,9 @@ namespace MelleRel.Services
 		{
 			foreach (var subEntry in subEntries)
 			{
-				if (subEntry is LegendEntry subDportEntry)
+				if (subEntry is LegendEntry subLegendEntry)
 				{
-					ApplyStateSpecificRepresentationChangesRecursively(ref subDportEntry, stateDependingConfiguration);
+					ApplyStateSpecificRepresentationChangesRecursively(ref subLegendEntry, stateDependingConfiguration);
 				}
 			}
 		}
@@ -438,13 +438,13 @@ namespace MelleRel.Services
 
 			foreach (var entry in legendEntriesToConvert)
 			{
-				System.Collections.Generic.List<string> depingAvLegendNames =
+				System.Collections.Generic.List<string> dependingAvLegendNames =
 					displayEntryNamesForTemplate.Where(name => (entry.Name.Equals(name) || entry.HasReferenceTo(name))).ToList();
 
-				if (depingAvLegendNames.Any())
+				if (dependingAvLegendNames.Any())
 				{
 					System.Collections.Generic.List<string> convertedNames = new System.Collections.Generic.List<string>();
-					foreach (string depName in depingAvLegendNames)
+					foreach (string depName in dependingAvLegendNames)
 					{
 						Match languageConformMatch = Regex.Match(depName, avLegendNamePattern);
 						string avLegalStateInDepName = languageConformMatch.Groups[1].Value;
@@ -470,7 +470,7 @@ namespace MelleRel.Services
 		}
 
 		private System.Collections.Generic.List<string> FindLegendEntryNamesForAvTemplateExport(System.Collections.Generic.List<string> allDisplayEntryNames,
-			System.Collections.Generic.List<string> allPriorizedAvLegendNamesToConvert, string avLegendNamePatterns, out System.Collections.Generic.List<string> sortOutEntryNames)
+			System.Collections.Generic.List<string> allPrioritizedAvLegendNamesToConvert, string avLegendNamePatterns, out System.Collections.Generic.List<string> sortOutEntryNames)
 		{
 			sortOutEntryNames = new System.Collections.Generic.List<string>();
 			System.Collections.Generic.List<string> finalExportEntryNames = new System.Collections.Generic.List<string>();
@@ -479,7 +479,7 @@ namespace MelleRel.Services
 			{
 				if (System.Text.RegularExpressions.Regex.Match(name, avLegendNamePatterns).Success)
 				{
-					if (allPriorizedAvLegendNamesToConvert.Contains(name))
+					if (allPrioritizedAvLegendNamesToConvert.Contains(name))
 					{
 						Log.Debug($"Adding AV entry name: {name}.");
 						finalExportEntryNames.Add(name);
@@ -507,9 +507,9 @@ namespace MelleRel.Services
 			System.Collections.Generic.List<string> removableDisplayEntryNames = new System.Collections.Generic.List<string>(allDisplayEntryNames);
 			System.Collections.Generic.List<string> prioritizedAvLegendNamesToConvert = new System.Collections.Generic.List<string>();
 			System.Collections.Generic.List<string> languageSpecificLegalStateAbbreviations = avLegalStateAbbreviation.LanguageSpecificLegalStateAbbreviations();
-			foreach (string stateAbbrevation in languageSpecificLegalStateAbbreviations)
+			foreach (string stateAbbreviation in languageSpecificLegalStateAbbreviations)
 			{
-				string statePattern = string.Format(AvLegendEntryNameRegexTemplate, stateAbbrevation);
+				string statePattern = string.Format(AvLegendEntryNameRegexTemplate, stateAbbreviation);
 				var entriesForCurrentLanguage = removableDisplayEntryNames.Where(displayEntryName => Regex.IsMatch(displayEntryName, statePattern));
 
 				if (entriesForCurrentLanguage.Any())
@@ -517,7 +517,7 @@ namespace MelleRel.Services
 					prioritizedAvLegendNamesToConvert.AddRange(entriesForCurrentLanguage);
 
 					string siblingFilterFormat = "_(" + string.Join("|", languageSpecificLegalStateAbbreviations) + ")_";
-					string currentStateInEntryName = ComposeAvLegendNameReplacement(stateAbbrevation);
+					string currentStateInEntryName = ComposeAvLegendNameReplacement(stateAbbreviation);
 
 					var filteredSiblingNames = entriesForCurrentLanguage.Select(
 						avEntryNameOfCurrentState => avEntryNameOfCurrentState.Replace(currentStateInEntryName, siblingFilterFormat)
@@ -537,11 +537,11 @@ namespace MelleRel.Services
 			return prioritizedAvLegendNamesToConvert;
 		}
 
-		private string LegendEntryNameRegexPattern(LegalStateAbbreviation specificLegalsStateAbbreviation)
+		private string LegendEntryNameRegexPattern(LegalStateAbbreviation specificLegalStateAbbreviation)
 		{
-			string specificAvTemplateStateAbbrevation = string.Join("|", specificLegalsStateAbbreviation.LanguageSpecificLegalStateAbbreviations());
+			string specificAvTemplateStateAbbreviation = string.Join("|", specificLegalStateAbbreviation.LanguageSpecificLegalStateAbbreviations());
 
-			return string.Format(AvLegendEntryNameRegexTemplate, specificAvTemplateStateAbbrevation);
+			return string.Format(AvLegendEntryNameRegexTemplate, specificAvTemplateStateAbbreviation);
 		}
 
 		private static string TemplateEntryRegexPattern()
@@ -570,9 +570,9 @@ namespace MelleRel.Services
 
 		private System.Collections.Generic.List<string> LanguageSpecificLegalStateAbbreviation(System.Globalization.CultureInfo cultureInfo)
 		{
-			Translator transaltor = new Translator(cultureInfo);
+			Translator translator = new Translator(cultureInfo);
 
-			return LegendEntryConfiguration.AllowedStates.Select(ls => transaltor.GetTranslatedEnumValue(ls)).ToList();
+			return LegendEntryConfiguration.AllowedStates.Select(ls => translator.GetTranslatedEnumValue(ls)).ToList();
 		}
 		#endregion Methods.
 	}

@@ -29,7 +29,7 @@ namespace MelleRel.Services
         private const string HatchFillStyle = "Hatch Fill Style";
         private const string SimpleFillStyle = "Simple Fill Style";
 
-        private const string CustomeSequenceProperty = "CustomSequence";
+        private const string CustomSequenceProperty = "CustomSequence";
 
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -90,10 +90,10 @@ namespace MelleRel.Services
                 var colorProperty = newStyleDefinition.GetPropertyForName("Color");
                 if (colorProperty != null)
                 {
-                    var colorDefintion = colorProperty.ValueDefinition as ValueAdapter;
-                    if (colorDefintion != null)
+                    var colorDefinition = colorProperty.ValueDefinition as ValueAdapter;
+                    if (colorDefinition != null)
                     {
-                        var existingColor = Color.FromArgb((int) colorDefintion.GetRealValue());
+                        var existingColor = Color.FromArgb((int) colorDefinition.GetRealValue());
                         var existingColorWithoutTransparency = Color.FromArgb(255, existingColor);
                         if (existingColorWithoutTransparency.ToArgb() != Color.White.ToArgb())
                         {
@@ -131,10 +131,10 @@ namespace MelleRel.Services
                 var colorProperty = newStyleDefinition.GetPropertyForName("Color");
                 if (colorProperty != null)
                 {
-                    var colorDefintion = colorProperty.ValueDefinition as ValueAdapter;
-                    if (colorDefintion != null)
+                    var colorDefinition = colorProperty.ValueDefinition as ValueAdapter;
+                    if (colorDefinition != null)
                     {
-                        var existingColor = Color.FromArgb((int) colorDefintion.GetRealValue());
+                        var existingColor = Color.FromArgb((int) colorDefinition.GetRealValue());
                         var existingColorWithoutTransparency = Color.FromArgb(255, existingColor);
                         if (existingColorWithoutTransparency.ToArgb() != Color.White.ToArgb())
                         {
@@ -263,7 +263,7 @@ namespace MelleRel.Services
         {
             Log.Info($"Multiply the value of {property.Name} with factor {factor}");
             var value = property.ValueDefinition as ValueAdapter;
-            if (value != null || property.Name == CustomeSequenceProperty)
+            if (value != null || property.Name == CustomSequenceProperty)
             {
                 var realValueType = value.GetRealType();
 
@@ -278,12 +278,12 @@ namespace MelleRel.Services
                 }
                 else if (realValueType != null && realValueType == typeof(float))
                 {
-                    var valueDouble = (float) value.GetRealValue();
-                    Log.Debug($"Old value {valueDouble}");
-                    valueDouble *= (float) factor;
+                    var valueFloat = (float) value.GetRealValue();
+                    Log.Debug($"Old value {valueFloat}");
+                    valueFloat *= (float) factor;
 
-                    Log.Info($"Assign ValueDefinition with new value {valueDouble}");
-                    property.ValueDefinition = new ValueAdapter(valueDouble);
+                    Log.Info($"Assign ValueDefinition with new value {valueFloat}");
+                    property.ValueDefinition = new ValueAdapter(valueFloat);
                 }
                 else if (realValueType == typeof(string))
                 {
@@ -341,7 +341,7 @@ namespace MelleRel.Services
                     break;
                 case SimpleLineStyle:
                     properties.AddIfNotNull(styleDefinition.GetPropertyForName("Width"));
-                    properties.AddIfNotNull(styleDefinition.GetPropertyForName(CustomeSequenceProperty));
+                    properties.AddIfNotNull(styleDefinition.GetPropertyForName(CustomSequenceProperty));
                     break;
                 case HatchFillStyle:
                 case PatternLineStyle:

@@ -2,12 +2,12 @@ using MelleRel.DomainModel.Legend.Enums;
 
 namespace MelleRel.Common.Specification
 {
-    class AndSpecificaton : CompositeSpecification
+    class AndSpecification : CompositeSpecification
     {
         private readonly ISpecification _leftSpecification;
         private readonly ISpecification _rightSpecification;
 
-        public AndSpecificaton(ISpecification left, ISpecification right)
+        public AndSpecification(ISpecification left, ISpecification right)
         {
             _leftSpecification = left;
             _rightSpecification = right;

@@ -6,7 +6,7 @@ namespace MelleRel.Common.Specification
 
         public ISpecification And(ISpecification other)
         {
-            return new AndSpecificaton(this, other);
+            return new AndSpecification(this, other);
         }
     }
 }

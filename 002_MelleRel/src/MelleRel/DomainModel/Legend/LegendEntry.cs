@@ -133,7 +133,7 @@ namespace MelleRel.DomainModel.Legend
     /// Sets the display mode to on or off based on the parameter isDisplayed.
     /// </summary>
     /// <param name="isDisplayed">true to set the DisplayMode to DisplayModeOn, otherwise DisplayModeOff.</param>
-    public void IsDisplayed(bool isDisplayed)
+    public void SetDisplayed(bool isDisplayed)
     {
       if (isDisplayed)
       {
@@ -149,14 +149,14 @@ namespace MelleRel.DomainModel.Legend
 		    return new LegendEntry(this);
 	    }
 
-	    public override List<LegendEntryBase> ReplaceTemplateReferece(Dictionary<string, IEnumerable<string>> templateNameConversionDictionary)
+	    public override List<LegendEntryBase> ReplaceTemplateReference(Dictionary<string, IEnumerable<string>> templateNameConversionDictionary)
 	    {
 		    LegendEntry result = (LegendEntry) Copy();
 		    result.GroupEntries.Clear();
 				foreach (var groupEntry in GroupEntries)
 		    {
 					Log.Debug($"Replace in su group entry {groupEntry.Name} and add to new copy.");
-					var copies = groupEntry.ReplaceTemplateReferece(templateNameConversionDictionary);
+					var copies = groupEntry.ReplaceTemplateReference(templateNameConversionDictionary);
 					result.GroupEntries.AddRange(copies);
 				}
 				return new List<LegendEntryBase>{result};

@@ -47,7 +47,7 @@ namespace MelleRel.DomainModel.Legend
 			Name = Name.Replace(oldValue, replacementValue);
 		}
 		public abstract LegendEntryBase Copy();
-		public abstract List<LegendEntryBase> ReplaceTemplateReferece(Dictionary<string, IEnumerable<string>> templateNameConversionDictionary);
+		public abstract List<LegendEntryBase> ReplaceTemplateReference(Dictionary<string, IEnumerable<string>> templateNameConversionDictionary);
 		#endregion
 	}
 }

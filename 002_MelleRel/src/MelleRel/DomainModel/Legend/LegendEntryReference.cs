@@ -30,7 +30,7 @@ namespace MelleRel.DomainModel.Legend
 			return new LegendEntryReference(this);
 		}
 
-		public override List<LegendEntryBase> ReplaceTemplateReferece(Dictionary<string, IEnumerable<string>> templateNameConversionDictionary)
+		public override List<LegendEntryBase> ReplaceTemplateReference(Dictionary<string, IEnumerable<string>> templateNameConversionDictionary)
 		{
 			List<LegendEntryBase> result = new List<LegendEntryBase>();
 			var templateReplacements =

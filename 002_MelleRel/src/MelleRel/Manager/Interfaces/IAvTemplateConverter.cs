@@ -10,7 +10,7 @@ namespace MelleRel.Manager.Interfaces
     public interface IAvTemplateConverter
     {
         List<LegendEntryBase> FromEntriesToTemplate(List<LegendEntryBase> legendEntriesToConvert, LegalStateAbbreviation avLegalStateAbbreviation);
-        List<LegendEntryBase> FromTemplateToEntries(int scaleToValue, List<LegendEntryBase> templateEntries, ImportConfiguration importConfig, List<ObjectQueryAssignments> objectQueryAssignementConfiguration);
+        List<LegendEntryBase> FromTemplateToEntries(int scaleToValue, List<LegendEntryBase> templateEntries, ImportConfiguration importConfig, List<ObjectQueryAssignments> objectQueryAssignmentConfiguration);
         List<string> DetermineQueryNames(List<LegendEntryBase> exportedLegendEntries, LegalStateAbbreviation avLegalStateAbbreviation);
         bool IsTemplateEntryName(string name);
     }

@@ -26,7 +26,7 @@ namespace MelleRel.Manager.Interfaces
 
         ILegendSaveScope ImportLegend(string legendFile, LegendImportOptions importOptions);
 
-        ILegendSaveScope ImportLegend(int scaleToValue, ImportConfiguration importConfig, LegendImportOptions importOptions, List<ObjectQueryAssignments> objectQueryAssignementConfiguration);
+        ILegendSaveScope ImportLegend(int scaleToValue, ImportConfiguration importConfig, LegendImportOptions importOptions, List<ObjectQueryAssignments> objectQueryAssignmentConfiguration);
 
         void RollbackLegendImport(ILegendSaveScope saveScope);
 
