@@ -47,8 +47,7 @@ namespace MelleRel.Manager
         public List<LegendEntryConfiguration> ComposeLegendEntryConfiguration(string legendFile, List<LegendEntryConfiguration> availableEntryConfigurations)
         {
             List<LegendEntryBase> allLoadedDisplayEntries = LoadAllDisplayEntries(legendFile);
-            List<LegendEntryConfiguration> result = ComposeEntryConfigurationList(allLoadedDisplayEntries, availableEntryConfigurations);
-            return result;
+            return ComposeEntryConfigurationList(allLoadedDisplayEntries, availableEntryConfigurations);
         }
         
         public string SaveConfiguration(string storageLocation, ImportConfiguration importConfiguration)

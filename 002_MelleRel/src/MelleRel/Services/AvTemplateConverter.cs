@@ -294,9 +294,7 @@ namespace MelleRel.Services
 		private void ApplyStateSpecificColorChangesRecursively(ref LegendEntry stateDependentLegendEntry, System.Drawing.Color color)
 		{
 			Log.Debug($"Apply color {color} to style of {stateDependentLegendEntry.Name}");
-			StyleDefinition newStyle = _styleConverter.ApplyRecursively(color, stateDependentLegendEntry.Style);
-
-			stateDependentLegendEntry.Style = newStyle;
+			stateDependentLegendEntry.Style = _styleConverter.ApplyRecursively(color, stateDependentLegendEntry.Style);
 
 			ApplyStateSpecificColorChangesRecursively(stateDependentLegendEntry.DisplayEntries, color);
 			ApplyStateSpecificColorChangesRecursively(stateDependentLegendEntry.GroupEntries, color);
@@ -355,8 +353,7 @@ namespace MelleRel.Services
 		private void ApplyStyleConversionRecursively(LegendEntry legendEntry, ScaleFactors scaleFactors)
 		{
 			Log.Debug($"Applying style to display entry {legendEntry.Name}");
-			StyleDefinition styleDefinition = _styleConverter.ApplyRecursively(scaleFactors, legendEntry.Style);
-			legendEntry.Style = styleDefinition;
+			legendEntry.Style = _styleConverter.ApplyRecursively(scaleFactors, legendEntry.Style);
 
 			foreach (LegendEntry subEntry in legendEntry.DisplayEntries.Cast<LegendEntry>())
 			{
