@@ -526,7 +526,7 @@ namespace MelleRel
             services.AddTransient<IPropertyBuilder, OutputStatusFieldNamePropertyBuilder>(sp => new OutputStatusFieldNamePropertyBuilder("s"));
             services.AddTransient<IPropertyBuilder, SpatialOperatorPropertyBuilder>(sp => new SpatialOperatorPropertyBuilder("o"));
 
-            services.AddTransient<IPropertyBuilder, MarkGeometryFieldNamePropertyBuilder>();
+            services.AddTransient<IPropertyBuilder, MaskGeometryFieldNamePropertyBuilder>();
             services.AddTransient<IPropertyBuilder, LeftGeometryFieldNamePropertyBuilder>();
             services.AddTransient<IPropertyBuilder, RightGeometryFieldNamePropertyBuilder>();
             services.AddTransient<IPropertyBuilder, DetailGeometryFieldNamePropertyBuilder>();

@@ -72,14 +72,14 @@ namespace MelleRel.ResourceAccess.IO
             var location = Assembly.GetExecutingAssembly().Location;
             var path = Path.GetDirectoryName(location);
             var objectQueryAssignmentConfigurationFilePath = Path.Combine(path, "ObjectQueryAssignmentConfiguration.xml");
-            var importFileParser = new List<ObjectQueryAssignments>();
+            var objectQueryAssignments = new List<ObjectQueryAssignments>();
             try
             {
                 var serializer = new XmlSerializer(typeof(List<ObjectQueryAssignments>));
 
                 using (Stream reader = _fileAdapter.FileStream(objectQueryAssignmentConfigurationFilePath, FileMode.Open, FileAccess.Read))
                 {
-                    importFileParser = (List<ObjectQueryAssignments>)serializer.Deserialize(reader);
+                    objectQueryAssignments = (List<ObjectQueryAssignments>)serializer.Deserialize(reader);
                 }
             }
             catch (InvalidOperationException e)
@@ -88,7 +88,7 @@ namespace MelleRel.ResourceAccess.IO
                 throw new ConfigurationException(1600, objectQueryAssignmentConfigurationFilePath);
             }
 
-            return importFileParser;
+            return objectQueryAssignments;
         }
 
         private List<ImportConfiguration> LoadAllAvailableConfigurations(List<string> storedConfigurations)
@@ -132,8 +132,8 @@ namespace MelleRel.ResourceAccess.IO
 
         private static string ComposeConfigurationFilePath(string storageLocation, string configurationName)
         {
-            var configurationFilePath = configurationName + ConfigFileExtension;
-            return Path.Combine(storageLocation, configurationFilePath);
+            var configurationFileName = configurationName + ConfigFileExtension;
+            return Path.Combine(storageLocation, configurationFileName);
         }
     }
 }

@@ -16,16 +16,16 @@ namespace MelleRel.ResourceAccess.IO
 
         private readonly IFileAdapter _fileAdapter;
 
-        protected FileHeaderParserBase(IFileAdapter fileAdapter, string newFileExtention, string newRootNode, string newContainerNode)
+        protected FileHeaderParserBase(IFileAdapter fileAdapter, string newFileExtension, string newRootNode, string newContainerNode)
         {
             _fileAdapter = fileAdapter ?? throw new ArgumentNullException(nameof(fileAdapter));
 
-            if (string.IsNullOrWhiteSpace(newFileExtention))
+            if (string.IsNullOrWhiteSpace(newFileExtension))
             {
-                throw new ArgumentNullException(nameof(newFileExtention));
+                throw new ArgumentNullException(nameof(newFileExtension));
             }
 
-            NewFileExtension = newFileExtention;
+            NewFileExtension = newFileExtension;
 
             if (string.IsNullOrWhiteSpace(newRootNode))
             {
@@ -80,9 +80,9 @@ namespace MelleRel.ResourceAccess.IO
 
         protected bool ValidateNewFileHeader(XElement xmlDocument)
         {
-            var rootNode = xmlDocument.XPathSelectElement("//" + RequiredContainerNode);
+            var containerNode = xmlDocument.XPathSelectElement("//" + RequiredContainerNode);
 
-            if (xmlDocument.Name.ToString() != RequiredRootNode || rootNode == null)
+            if (xmlDocument.Name.ToString() != RequiredRootNode || containerNode == null)
             {
                 return false;
             }

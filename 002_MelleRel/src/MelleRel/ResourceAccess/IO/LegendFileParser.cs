@@ -153,10 +153,10 @@ namespace MelleRel.ResourceAccess.IO
             XElement xmlDocument = XElement.Load(legendFileName);
             if (ValidateNewFileHeader(xmlDocument))
             {
-                var rootNode = xmlDocument.XPathSelectElement("//" + RequiredContainerNode);
+                var containerNode = xmlDocument.XPathSelectElement("//" + RequiredContainerNode);
 
                 var serializer = new XmlSerializer(typeof(LegendEntryBase));
-                foreach (XElement xmlElement in rootNode.Elements())
+                foreach (XElement xmlElement in containerNode.Elements())
                 {
                     try
                     {

@@ -68,7 +68,7 @@ namespace MelleRel.ResourceAccess.IO
         /// <inheritdoc />
         public List<ProcessedItemReference> ExportQueries(List<Query> exportableQueries, string queryFileName)
         {
-            var succeededReferences = new List<ProcessedItemReference>();
+            var processedItemReferences = new List<ProcessedItemReference>();
 
             var rootElement = new XElement(RequiredRootNode, new XAttribute(XNamespace.Xmlns + XsiNamespacePrefix, XsiNamespace), new XAttribute(XNamespace.Xmlns + XsdNamespacePrefix, XsdNamespace));
             rootElement.Add(new XElement("Version", QueryExportVersion));
@@ -86,13 +86,13 @@ namespace MelleRel.ResourceAccess.IO
                         serializer.Serialize(xmlQueryWriter, query);
                         queryListElement.Add(XElement.Parse(xmlQueryWriter.ToString()));
 
-                        succeededReferences.Add(ProcessedItemReference.CreateProcessedQueryReference(query.Name));
+                        processedItemReferences.Add(ProcessedItemReference.CreateProcessedQueryReference(query.Name));
                     }
                 }
                 catch (Exception e)
                 {
                     Log.Error($"Error while exporting query {query.Name}", e);
-                    succeededReferences.Add(ProcessedItemReference.CreateProcessedQueryReference(query.Name, 1202, new[] { queryFileName }));
+                    processedItemReferences.Add(ProcessedItemReference.CreateProcessedQueryReference(query.Name, 1202, new[] { queryFileName }));
                 }
             }
 
@@ -100,7 +100,7 @@ namespace MelleRel.ResourceAccess.IO
 
             rootElement.Save(queryFileName, SaveOptions.OmitDuplicateNamespaces);
 
-            return succeededReferences;
+            return processedItemReferences;
         }
 
         /// <inheritdoc />

@@ -30,11 +30,11 @@ namespace MelleRel.ResourceAccess.IO
                 Log.Info("Variable section found");
 
                 var sectionTitle = string.Empty;
-                var titleMatches = Regex.Match(variableSectionString, "title=(.*)", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+                var titleMatch = Regex.Match(variableSectionString, "title=(.*)", RegexOptions.Multiline | RegexOptions.IgnoreCase);
 
-                if (titleMatches.Success && titleMatches.Groups.Count == 2)
+                if (titleMatch.Success && titleMatch.Groups.Count == 2)
                 {
-                    sectionTitle = titleMatches.Groups[1].Value.Trim();
+                    sectionTitle = titleMatch.Groups[1].Value.Trim();
                 }
 
                 sectionToReturn = new VariableSection(sectionTitle);

@@ -81,11 +81,11 @@ namespace MelleRel.ResourceAccess.IO.Builder
             return (LegendEntryBase)_legendEntryBuilder.BuildLegendPart(new Queue<string>(linesToParse), variableDefinitions);
         }
 
-        private static List<string> ParseAllParts(string legendEntryPart)
+        private static List<string> ParseAllParts(string legendFileContent)
         {
-            string queryPattern = @"^(?:LegendEntry.Title.*)\n(?:(?: {4,}.*[\n]?)|(?:\s))+";
+            string legendEntryPattern = @"^(?:LegendEntry.Title.*)\n(?:(?: {4,}.*[\n]?)|(?:\s))+";
 
-            var allLegendEntryParts = Regex.Matches(legendEntryPart, queryPattern, RegexOptions.Multiline | RegexOptions.IgnoreCase);
+            var allLegendEntryParts = Regex.Matches(legendFileContent, legendEntryPattern, RegexOptions.Multiline | RegexOptions.IgnoreCase);
             var allLegendEntries = new List<string>();
 
             foreach (Match result in allLegendEntryParts)

@@ -156,9 +156,9 @@ namespace MelleRel.ResourceAccess.IO.Builder
             }
         }
 
-        private ProcessedItemReference ParseQueryName(Queue<string> queryLineStack, FileVersion fileVersion, Query newQuery)
+        private ProcessedItemReference ParseQueryName(Queue<string> queryLines, FileVersion fileVersion, Query newQuery)
         {
-            var name = queryLineStack.Dequeue();
+            var name = queryLines.Dequeue();
             if (fileVersion == _skipableEntryVersion)
             {
                 if (!name.StartsWith("!"))

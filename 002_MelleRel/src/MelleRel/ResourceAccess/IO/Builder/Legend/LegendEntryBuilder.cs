@@ -70,7 +70,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
             int startAllSubGroupEntries = 0;
             int startLegendGroupEntryPartSearch = 0;
             var legendGroupEntryPart = new Queue<string>();
-            var subDisplayEntries = new List<LegendEntryBase>();
+            var groupEntries = new List<LegendEntryBase>();
             while (legendEntryContentLines.Count > 0)
             {
                 var line = legendEntryContentLines.Dequeue();
@@ -95,8 +95,8 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
                     }
                     else if (startAllSubGroupEntries == index)
                     {
-                        var subDisplayEntry = (LegendEntryBase)BuildLegendPart(legendGroupEntryPart, variableDefinitions);
-                        subDisplayEntries.Add(subDisplayEntry);
+                        var groupEntry = (LegendEntryBase)BuildLegendPart(legendGroupEntryPart, variableDefinitions);
+                        groupEntries.Add(groupEntry);
                     }
                     else
                     {
@@ -112,9 +112,9 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
             if (legendGroupEntryPart.Any())
             {
                 var subGroupEntry = (LegendEntryBase)BuildLegendPart(legendGroupEntryPart, variableDefinitions);
-                subDisplayEntries.Add(subGroupEntry);
+                groupEntries.Add(subGroupEntry);
             }
-            return subDisplayEntries;
+            return groupEntries;
         }
 
         private List<LegendEntryBase> ParseAndComposeSubDisplayEntries(Queue<string> legendEntryContentLines, List<VariableDefinition> variableDefinitions)

@@ -19,22 +19,22 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
         public override object BuildLegendPart(Queue<string> legendEntryContentLines, List<VariableDefinition> variableDefinitions)
         {
             var propertySetParts = new List<PropertySet>();
-            var propertySets = GetPropertySetLines(legendEntryContentLines);
-            while (propertySets.Count > 0)
+            var propertySetLines = GetPropertySetLines(legendEntryContentLines);
+            while (propertySetLines.Count > 0)
             {
-                string propertySetLine = propertySets.Peek();
+                string propertySetLine = propertySetLines.Peek();
                 string propertyKey = propertySetLine.Split(new[] { '=' })[0].Trim();
 
                 if (propertyKey.Equals("PropertySet.Name"))
                 {
-                    var propertySetPart = ParsePropertySetStructure(variableDefinitions, propertySets, propertySetLine, propertyKey);
+                    var propertySetPart = ParsePropertySetStructure(variableDefinitions, propertySetLines, propertySetLine, propertyKey);
 
                     propertySetParts.Add(propertySetPart);
                 }
                 else
                 {
                     Log.Debug("Line ignored for parsing the PropertySet. Line: " + propertySetLine);
-                    propertySets.Dequeue();
+                    propertySetLines.Dequeue();
                 }
             }
 
@@ -42,18 +42,18 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
         }
 
         private PropertySet ParsePropertySetStructure(List<VariableDefinition> variableDefinitions,
-            Queue<string> propertySets, string propertySetLine, string key)
+            Queue<string> propertySetLines, string propertySetLine, string key)
         {
             var propertySet = new PropertySet();
-            _builderFactory.GetBuilder(key).ParseAndAssignProperty(propertySets, variableDefinitions, propertySet);
-            if (propertySets.Count < 2)
+            _builderFactory.GetBuilder(key).ParseAndAssignProperty(propertySetLines, variableDefinitions, propertySet);
+            if (propertySetLines.Count < 2)
             {
                 throw new ParseException(1703, propertySetLine);
             }
 
             var valueLines = new Queue<string>();
-            valueLines.Enqueue(propertySets.Dequeue());
-            valueLines.Enqueue(propertySets.Dequeue());
+            valueLines.Enqueue(propertySetLines.Dequeue());
+            valueLines.Enqueue(propertySetLines.Dequeue());
             _builderFactory.GetBuilder("PropertySet.Value").ParseAndAssignProperty(valueLines, variableDefinitions, propertySet);
 
             return propertySet;

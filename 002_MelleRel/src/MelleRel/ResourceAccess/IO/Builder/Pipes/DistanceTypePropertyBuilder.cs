@@ -28,10 +28,10 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
         protected override void AssignValue(BufferPipe assignableObject, object valueToAssign)
         {
             var value = (string)valueToAssign;
-            BufferZoneDistance bufferTypeEnum;
-            if (Enum.TryParse(value, out bufferTypeEnum))
+            BufferZoneDistance distanceTypeEnum;
+            if (Enum.TryParse(value, out distanceTypeEnum))
             {
-                assignableObject.DistanceType = bufferTypeEnum;
+                assignableObject.DistanceType = distanceTypeEnum;
             }
             else
             {

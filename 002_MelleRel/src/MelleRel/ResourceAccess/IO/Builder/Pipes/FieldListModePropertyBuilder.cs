@@ -13,12 +13,12 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
         {
         }
 
-        protected override void AssignValue(SchemaProjectionPipe actualQuery, object valueToAssign)
+        protected override void AssignValue(SchemaProjectionPipe assignableObject, object valueToAssign)
         {
             var fieldListMode = (string)valueToAssign;
             var isValidFieldListMode = FieldListMode.TryParse(fieldListMode, out FieldListMode queryFieldListMode);
             if (isValidFieldListMode)
-                actualQuery.FieldListMode = queryFieldListMode;
+                assignableObject.FieldListMode = queryFieldListMode;
             else
                 throw new ParseException(LocalizationConstants.L_1006_INVALID_VALUE_FOR_LEGEND_KEY, PropertyKey, fieldListMode);
         }

@@ -28,15 +28,15 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
         /// <param name="assignableObject">The assignable object.</param>
         protected override void ReadAndBuild(Queue<string> queryLines, List<VariableDefinition> variableDefinitions, JoinPipe assignableObject)
         {
-            var joinFieldNameString = queryLines.Dequeue();
-            var joinFieldCountValue = ReadValue(joinFieldNameString, variableDefinitions);
-            List<JoinFieldName> joinFieldName = new List<JoinFieldName>();
+            var joinFieldCountLine = queryLines.Dequeue();
+            var joinFieldCountValue = ReadValue(joinFieldCountLine, variableDefinitions);
+            List<JoinFieldName> joinFieldNames = new List<JoinFieldName>();
             if (!string.IsNullOrEmpty(joinFieldCountValue) && joinFieldCountValue.ToIntConverter(PropertyKey) >= 0)
             {
-                joinFieldName = LoadJoinFieldNames(queryLines, variableDefinitions);
+                joinFieldNames = LoadJoinFieldNames(queryLines, variableDefinitions);
             }
-            Log.Debug($"Assign {joinFieldName.Count} join field names to {assignableObject.GetType().Name}");
-            AssignValue(assignableObject, joinFieldName);
+            Log.Debug($"Assign {joinFieldNames.Count} join field names to {assignableObject.GetType().Name}");
+            AssignValue(assignableObject, joinFieldNames);
         }
 
         private List<JoinFieldName> LoadJoinFieldNames(Queue<string> queryLines, List<VariableDefinition> variableDefinitions)

@@ -9,12 +9,12 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
     /// <seealso cref="MelleRel.ResourceAccess.IO.Builder.IPropertyBuilder.PropertyKey"></seealso>
     /// <seealso cref="MelleRel.DomainModel.Query.SpatialDifferencePipe"></seealso>
     /// <seealso cref="MelleRel.ResourceAccess.IO.Builder.PropertyBuilderBase{MelleRel.DomainModel.Query.SpatialDifferencePipe}" />
-    internal class MarkGeometryFieldNamePropertyBuilder : PropertyBuilderBase<SpatialDifferencePipe>
+    internal class MaskGeometryFieldNamePropertyBuilder : PropertyBuilderBase<SpatialDifferencePipe>
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="MarkGeometryFieldNamePropertyBuilder"/> class.
+        /// Initializes a new instance of the <see cref="MaskGeometryFieldNamePropertyBuilder"/> class.
         /// </summary>
-        public MarkGeometryFieldNamePropertyBuilder() : base("mg") {}
+        public MaskGeometryFieldNamePropertyBuilder() : base("mg") {}
 
         /// <summary>
         ///     Assigns the value to the query.
