@@ -78,7 +78,7 @@ namespace MelleRel.ResourceAccess.IO.Builder
 
             linesToParse.RemoveAll(l => string.IsNullOrWhiteSpace(l));
 
-            return (LegendEntryBase)_legendEntryBuilder.BuildLegendPart(new Queue<string>(linesToParse), variableDefinitions);
+            return _legendEntryBuilder.BuildLegendPart(new Queue<string>(linesToParse), variableDefinitions);
         }
 
         private static List<string> ParseAllParts(string legendFileContent)

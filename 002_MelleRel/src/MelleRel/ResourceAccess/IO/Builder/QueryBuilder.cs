@@ -107,7 +107,7 @@ namespace MelleRel.ResourceAccess.IO.Builder
                     else
                     {
                         Log.Warn($"Parsing of line '{queryLine}' failed. Value cannot be assigned in pipe {pipe.GetType()}");
-                        throw new ParseException(1008, new string[] { queryLine, pipe.GetType().Name.ToString() });
+                        throw new ParseException(1008, new string[] { queryLine, pipe.GetType().Name });
                     }
                 }
                 else

@@ -14,8 +14,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
 
         protected override void AssignValue(LegendEntry assignableObject, object valueToAssign)
         {
-            var maxScaleRange = ((string)valueToAssign).ToDoubleConverter(PropertyKey);
-            assignableObject.MaxScaleRange = maxScaleRange;
+            assignableObject.MaxScaleRange = ((string)valueToAssign).ToDoubleConverter(PropertyKey);
         }
     }
 }

@@ -15,8 +15,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
         protected override void AssignValue(LegendEntry assignableObject, object valueToAssign)
         {
             // Min scale seems to be doubles
-            var minScaleRange = ((string)valueToAssign).ToDoubleConverter(PropertyKey);
-            assignableObject.MinScaleRange = minScaleRange;
+            assignableObject.MinScaleRange = ((string)valueToAssign).ToDoubleConverter(PropertyKey);
         }
     }
 }

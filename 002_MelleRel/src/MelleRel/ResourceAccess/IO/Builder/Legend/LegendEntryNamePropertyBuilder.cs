@@ -11,7 +11,6 @@ internal class LegendEntryNamePropertyBuilder : PropertyBuilderBase<LegendEntryB
 
     protected override void AssignValue(LegendEntryBase assignableObject, object valueToAssign)
     {
-        var textValue = (string)valueToAssign;
-        assignableObject.Name = textValue;
+        assignableObject.Name = (string)valueToAssign;
     }
 }

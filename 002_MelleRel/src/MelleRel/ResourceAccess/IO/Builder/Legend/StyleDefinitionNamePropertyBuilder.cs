@@ -11,8 +11,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
 
         protected override void AssignValue(StyleDefinition assignableObject, object valueToAssign)
         {
-            string name = (string) valueToAssign;
-            assignableObject.Name = name;
+            assignableObject.Name = (string) valueToAssign;
         }
     }
 }

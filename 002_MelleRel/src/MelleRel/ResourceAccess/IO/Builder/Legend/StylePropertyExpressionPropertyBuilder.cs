@@ -16,7 +16,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Legend
             var expression = (string) valueToAssign;
             if (!string.IsNullOrWhiteSpace(expression))
             {
-                assignableObject.Expression = (string) valueToAssign;
+                assignableObject.Expression = expression;
             }
         }
     }

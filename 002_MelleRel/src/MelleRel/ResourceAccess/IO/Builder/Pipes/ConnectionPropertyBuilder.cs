@@ -13,8 +13,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
 
         protected override void AssignValue(OriginatingPipe assignableObject, object valueToAssign)
         {
-            var connection = (string) valueToAssign;
-            assignableObject.ConnectionName = connection;
+            assignableObject.ConnectionName = (string) valueToAssign;
         }
     }
 }

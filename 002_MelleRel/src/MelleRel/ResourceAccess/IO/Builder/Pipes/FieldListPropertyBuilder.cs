@@ -18,8 +18,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
 
             if (!string.IsNullOrEmpty(fieldList))
             {
-                var newFieldList = fieldList.Split(' ').ToList();
-                assignableObject.FieldList = newFieldList;
+                assignableObject.FieldList = fieldList.Split(' ').ToList();
             }
         }
     }

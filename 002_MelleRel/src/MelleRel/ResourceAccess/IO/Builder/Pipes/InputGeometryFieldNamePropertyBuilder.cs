@@ -13,8 +13,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
 
         protected override void AssignValue(T assignableObject, object valueToAssign)
         {
-            var inputGeometryFieldName = (string) valueToAssign;
-            assignableObject.InputGeometryFieldName = inputGeometryFieldName;
+            assignableObject.InputGeometryFieldName = (string) valueToAssign;
         }
     }
 }

@@ -23,9 +23,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
         /// <param name="valueToAssign">The value to assign.</param>
         protected override void AssignValue(InputPipe assignableObject, object valueToAssign)
         {
-            var value = (string)valueToAssign;
-            
-            assignableObject.Input = new QueryReference { ReferencedQueryName = value};
+            assignableObject.Input = new QueryReference { ReferencedQueryName = (string)valueToAssign};
         }
     }
 

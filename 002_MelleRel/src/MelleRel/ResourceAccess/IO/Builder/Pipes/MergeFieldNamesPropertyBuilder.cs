@@ -28,8 +28,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
             var value = (string)valueToAssign;
             if (!string.IsNullOrEmpty(value))
             {
-                var list = value.Split(' ').ToList();
-                assignableObject.MergeFieldNames = list;
+                assignableObject.MergeFieldNames = value.Split(' ').ToList();
             }
         }
     }

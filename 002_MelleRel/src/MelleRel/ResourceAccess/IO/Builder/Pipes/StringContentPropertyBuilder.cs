@@ -13,8 +13,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
 
         protected override void AssignValue(GraphicsTextPipe assignableObject, object valueToAssign)
         {
-            var stringContent = (string) valueToAssign;
-            assignableObject.StringContent = stringContent;
+            assignableObject.StringContent = (string) valueToAssign;
         }
     }
 }

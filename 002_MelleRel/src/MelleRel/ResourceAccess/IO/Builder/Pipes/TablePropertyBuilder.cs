@@ -13,8 +13,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
 
         protected override void AssignValue(OriginatingPipe assignableObject, object valueToAssign)
         {
-            var tableName = (string) valueToAssign;
-            assignableObject.TableName = tableName;
+            assignableObject.TableName = (string) valueToAssign;
         }
     }
 }
