@@ -27,7 +27,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
                 return false;
             }
 
-            throw new ParseException(1006, propertyKey, valueToConvert);
+            throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, propertyKey, valueToConvert);
         }
 
         public static int? ToIntConverter(this string valueToConvert, string propertyKey, bool allowEmptyValue = false)
@@ -47,7 +47,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
                 return intValue;
             }
 
-            throw new ParseException(1006, propertyKey, valueToConvert);
+            throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, propertyKey, valueToConvert);
         }
 
         public static byte ToByteConverter(this string valueToConvert, string propertyKey)
@@ -57,7 +57,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
                 return byteValue;
             }
 
-            throw new ParseException(1006, propertyKey, valueToConvert);
+            throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, propertyKey, valueToConvert);
         }
 
         public static double ToDoubleConverter(this string valueToConvert, string propertyKey)
@@ -67,7 +67,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
                 return doubleValue;
             }
 
-            throw new ParseException(1006, propertyKey, valueToConvert);
+            throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, propertyKey, valueToConvert);
         }
 
         public static float ToFloatConverter(this string valueToConvert, string propertyKey)
@@ -77,7 +77,7 @@ namespace MelleRel.ResourceAccess.IO.Extensions
                 return floatValue;
             }
 
-            throw new ParseException(1006, propertyKey, valueToConvert);
+            throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, propertyKey, valueToConvert);
         }
     }
 }

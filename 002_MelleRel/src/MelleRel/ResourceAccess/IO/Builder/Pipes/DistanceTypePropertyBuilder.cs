@@ -35,7 +35,7 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
             }
             else
             {
-               throw new ParseException(1006, new string[] { PropertyKey, value });
+               throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, new string[] { PropertyKey, value });
             }
         }
     }
