@@ -107,7 +107,7 @@ namespace MelleRel.ResourceAccess.IO.Builder
                     else
                     {
                         Log.Warn($"Parsing of line '{queryLine}' failed. Value cannot be assigned in pipe {pipe.GetType()}");
-                        throw new ParseException(1008, new string[] { queryLine, pipe.GetType().Name.ToString() });
+                        throw new ParseException(1008, new string[] { queryLine, pipe.GetType().Name });
                     }
                 }
                 else
@@ -156,9 +156,9 @@ namespace MelleRel.ResourceAccess.IO.Builder
             }
         }
 
-        private ProcessedItemReference ParseQueryName(Queue<string> queryLineStack, FileVersion fileVersion, Query newQuery)
+        private ProcessedItemReference ParseQueryName(Queue<string> queryLines, FileVersion fileVersion, Query newQuery)
         {
-            var name = queryLineStack.Dequeue();
+            var name = queryLines.Dequeue();
             if (fileVersion == _skipableEntryVersion)
             {
                 if (!name.StartsWith("!"))

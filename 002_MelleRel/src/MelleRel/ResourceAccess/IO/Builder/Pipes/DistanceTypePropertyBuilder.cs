@@ -28,14 +28,14 @@ namespace MelleRel.ResourceAccess.IO.Builder.Pipes
         protected override void AssignValue(BufferPipe assignableObject, object valueToAssign)
         {
             var value = (string)valueToAssign;
-            BufferZoneDistance bufferTypeEnum;
-            if (Enum.TryParse(value, out bufferTypeEnum))
+            BufferZoneDistance distanceTypeEnum;
+            if (Enum.TryParse(value, out distanceTypeEnum))
             {
-                assignableObject.DistanceType = bufferTypeEnum;
+                assignableObject.DistanceType = distanceTypeEnum;
             }
             else
             {
-               throw new ParseException(1006, new string[] { PropertyKey, value });
+               throw new ParseException((int)ParsingErrorCode.InvalidValueAssigned, new string[] { PropertyKey, value });
             }
         }
     }
