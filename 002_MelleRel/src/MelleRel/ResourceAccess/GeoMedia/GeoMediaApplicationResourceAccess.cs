@@ -55,31 +55,31 @@ public class GeoMediaApplicationResourceAccess : IGeoMediaApplicationResourceAcc
 
     public RequestResult<Query> LoadAllQueriesByName(IEnumerable<string> allReferencedQueryNamesByDisplayEntries, bool includeReferencedQueries)
     {
-        var allSuccefullyReadQueries = new List<Query>();
+        var allSuccessfullyReadQueries = new List<Query>();
         var errors = new List<ProcessedItemReference>();
 
         //1. load the referenced queries used by the legend entries
         var loadedQueries = GetAllQueriesByName(allReferencedQueryNamesByDisplayEntries);
-        allSuccefullyReadQueries.AddRange(loadedQueries.SuccessfulItems);
+        allSuccessfullyReadQueries.AddRange(loadedQueries.SuccessfulItems);
         errors.AddRange(loadedQueries.FailedItems);
         if (includeReferencedQueries)
         {
             //2. check if there are further missing referencedQueries by the successfully exported queries and errors.
-            var missingNamesDueToOwnReferences = GetMissingQueryNames(allSuccefullyReadQueries, errors);
+            var missingNamesDueToOwnReferences = GetMissingQueryNames(allSuccessfullyReadQueries, errors);
 
             //3. while there are referenced queries which are not processed -- load additional queries
             while (missingNamesDueToOwnReferences.Count > 0)
             {
                 //get the missing queries by name
                 var loadedReferencedQueries = GetAllQueriesByName(missingNamesDueToOwnReferences);
-                allSuccefullyReadQueries.AddRange(loadedReferencedQueries.SuccessfulItems);
+                allSuccessfullyReadQueries.AddRange(loadedReferencedQueries.SuccessfulItems);
                 errors.AddRange(loadedReferencedQueries.FailedItems);
                 //check again for missing names
-                missingNamesDueToOwnReferences = GetMissingQueryNames(allSuccefullyReadQueries, errors);
+                missingNamesDueToOwnReferences = GetMissingQueryNames(allSuccessfullyReadQueries, errors);
             }
         }
 
-        return new RequestResult<Query>(allSuccefullyReadQueries, errors);
+        return new RequestResult<Query>(allSuccessfullyReadQueries, errors);
     }
 
     private RequestResult<Query> GetAllQueriesByName(IEnumerable<string> queryNames)
@@ -291,13 +291,13 @@ public class GeoMediaApplicationResourceAccess : IGeoMediaApplicationResourceAcc
         return null;
     }
 
-    private static List<string> GetMissingQueryNames(List<Query> allSuccefullyReadQueries, List<ProcessedItemReference> errors)
+    private static List<string> GetMissingQueryNames(List<Query> allSuccessfullyReadQueries, List<ProcessedItemReference> errors)
     {
-        var missingNamesDueToOwnReferences = allSuccefullyReadQueries
+        var missingNamesDueToOwnReferences = allSuccessfullyReadQueries
                                              .SelectMany(q => q.DependingQueryNames)
                                              .Distinct()
                                              .ToList()
-                                             .Where(queryName => !allSuccefullyReadQueries.Any(s => s.Name == queryName) &&
+                                             .Where(queryName => !allSuccessfullyReadQueries.Any(s => s.Name == queryName) &&
                                                                  !errors.Any(e => e.ProcessedItemName == queryName))
                                              .ToList();
         return missingNamesDueToOwnReferences;

@@ -48,18 +48,18 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             var failedItemReferences = new List<ProcessedItemReference>();
             var successfulItems = new List<MelleRel.DomainModel.Legend.LegendEntryBase>();
-            var displayEntryImportResult = ExportDisplayLegendEntries(legend, exportOnlyVisibleLegendEntries);
+            var displayEntryExportResult = ExportDisplayLegendEntries(legend, exportOnlyVisibleLegendEntries);
 
-            var displayEntryNames = displayEntryImportResult.SuccessfulItems.Select(s => s.Name).ToList();
-            displayEntryNames.AddRange(displayEntryImportResult.FailedItems.Select(f => f.ProcessedItemName));
+            var displayEntryNames = displayEntryExportResult.SuccessfulItems.Select(s => s.Name).ToList();
+            displayEntryNames.AddRange(displayEntryExportResult.FailedItems.Select(f => f.ProcessedItemName));
 
-            var groupEntryImportResult = ExportGroupLegendEntries(legend, exportOnlyVisibleLegendEntries, displayEntryNames);
+            var groupEntryExportResult = ExportGroupLegendEntries(legend, exportOnlyVisibleLegendEntries, displayEntryNames);
 
-            FilterAllGroupEntriesReferencingFailedDisplayEntries(displayEntryImportResult, groupEntryImportResult);
-            successfulItems.AddRange(displayEntryImportResult.SuccessfulItems.Cast<MelleRel.DomainModel.Legend.LegendEntryBase>());
-            successfulItems.AddRange(groupEntryImportResult.SuccessfulItems);
-            failedItemReferences.AddRange(displayEntryImportResult.FailedItems);
-            failedItemReferences.AddRange(groupEntryImportResult.FailedItems);
+            FilterAllGroupEntriesReferencingFailedDisplayEntries(displayEntryExportResult, groupEntryExportResult);
+            successfulItems.AddRange(displayEntryExportResult.SuccessfulItems.Cast<MelleRel.DomainModel.Legend.LegendEntryBase>());
+            successfulItems.AddRange(groupEntryExportResult.SuccessfulItems);
+            failedItemReferences.AddRange(displayEntryExportResult.FailedItems);
+            failedItemReferences.AddRange(groupEntryExportResult.FailedItems);
 
             return new RequestResult<MelleRel.DomainModel.Legend.LegendEntryBase>(successfulItems, failedItemReferences);
         }

@@ -45,7 +45,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
             styleDefinition.StyleProperties = properties;
 
             List<DomainModel.Legend.StyleDefinition> subStyleDefinitions =
-                this.ExportSubStyleDefintions(geoMediaStyleDefinition.StyleDefinitions);
+                this.ExportSubStyleDefinitions(geoMediaStyleDefinition.StyleDefinitions);
             styleDefinition.StyleDefinitions = subStyleDefinitions;
 
             return styleDefinition;
@@ -63,17 +63,17 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
                 return null;
             }
 
-            StyleDefinition geoMediaStyleDefintion = _application.CreateService("GeoMedia.StyleDefinition") as StyleDefinition;
-            geoMediaStyleDefintion.Name = style.Name;
+            StyleDefinition geoMediaStyleDefinition = _application.CreateService("GeoMedia.StyleDefinition") as StyleDefinition;
+            geoMediaStyleDefinition.Name = style.Name;
 
-            _stylePropertyImportExporter.Import(style.StyleProperties, geoMediaStyleDefintion.StyleProperties, this);
+            _stylePropertyImportExporter.Import(style.StyleProperties, geoMediaStyleDefinition.StyleProperties, this);
 
-            this.ImportSubStyleDefintions(style.StyleDefinitions, geoMediaStyleDefintion.StyleDefinitions);
+            this.ImportSubStyleDefinitions(style.StyleDefinitions, geoMediaStyleDefinition.StyleDefinitions);
 
-            return geoMediaStyleDefintion;
+            return geoMediaStyleDefinition;
         }
 
-        private List<DomainModel.Legend.StyleDefinition> ExportSubStyleDefintions(
+        private List<DomainModel.Legend.StyleDefinition> ExportSubStyleDefinitions(
             StyleDefinitions styleDefinitions)
         {
             List<DomainModel.Legend.StyleDefinition> subStyleDefinitions =
@@ -90,7 +90,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
             return subStyleDefinitions;
         }
 
-        private void ImportSubStyleDefintions(
+        private void ImportSubStyleDefinitions(
             List<DomainModel.Legend.StyleDefinition> styleDefinitions,
             StyleDefinitions geoMediaStyleDefinitions)
         {

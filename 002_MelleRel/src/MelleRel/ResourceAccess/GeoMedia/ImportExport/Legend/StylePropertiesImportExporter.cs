@@ -81,12 +81,12 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
             List<StyleProperty> stylePropertiesToBeSaved, StyleProperties geoMediaStyleProperties,
             IStyleDefinitionImportExporter styleDefinitionImportExporter)
         {
-            foreach (var StyleProperty in stylePropertiesToBeSaved)
+            foreach (var styleProperty in stylePropertiesToBeSaved)
             {
-                Intergraph.GeoMedia.PView.StyleProperty geoMediaStyleProperty = geoMediaStyleProperties.Add(StyleProperty.Name);
-                geoMediaStyleProperty.Expression = StyleProperty.Expression;
+                Intergraph.GeoMedia.PView.StyleProperty geoMediaStyleProperty = geoMediaStyleProperties.Add(styleProperty.Name);
+                geoMediaStyleProperty.Expression = styleProperty.Expression;
 
-                if (StyleProperty.ValueDefinition is DomainModel.Legend.StyleDefinition styleDefinition)
+                if (styleProperty.ValueDefinition is DomainModel.Legend.StyleDefinition styleDefinition)
                 {
                     Intergraph.GeoMedia.PView.StyleDefinition geoMediaStyle =
                         styleDefinitionImportExporter.ImportRecursively(styleDefinition);
@@ -95,10 +95,10 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
                 }
                 else
                 {
-                    geoMediaStyleProperty.Value = ((ValueAdapter)StyleProperty.ValueDefinition).GetRealValue();
+                    geoMediaStyleProperty.Value = ((ValueAdapter)styleProperty.ValueDefinition).GetRealValue();
                 }
 
-                _animationPropertiesImportExporter.Import(StyleProperty.AnimationProperties,
+                _animationPropertiesImportExporter.Import(styleProperty.AnimationProperties,
                     geoMediaStyleProperty.AnimationProperties);
             }
         }

@@ -121,7 +121,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             GeoMediaQuery = outputRecordset.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
 
-            AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+            AddExtendedProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return outputRecordset;
         }

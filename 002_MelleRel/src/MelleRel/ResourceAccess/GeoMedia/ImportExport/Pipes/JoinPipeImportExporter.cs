@@ -32,11 +32,11 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             for (int i = 0; i < joinFields.GetLength(1); i++)
             {
-                JoinFieldName joinFields1 = new JoinFieldName();
-                joinFields1.LeftSideFieldName = joinFields[0, i].ToString();
-                joinFields1.RightSideFieldName = joinFields[1, i].ToString();
-                domainJoinPipe.JoinFieldNames.Add(joinFields1);
-                Log.Debug($"Exporting join field for Join {i}: Left {joinFields1.LeftSideFieldName} / Right {joinFields1.RightSideFieldName}");
+                JoinFieldName joinFieldName = new JoinFieldName();
+                joinFieldName.LeftSideFieldName = joinFields[0, i].ToString();
+                joinFieldName.RightSideFieldName = joinFields[1, i].ToString();
+                domainJoinPipe.JoinFieldNames.Add(joinFieldName);
+                Log.Debug($"Exporting join field for Join {i}: Left {joinFieldName.LeftSideFieldName} / Right {joinFieldName.RightSideFieldName}");
             }
 
             GRecordset inputRecordset = geoMediaPipelineObject.LeftRecordset as GRecordset;
@@ -63,10 +63,10 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             for (int i = 0; i < pipeToImport.JoinFieldNames.Count; i++)
             {
-                JoinFieldName o = pipeToImport.JoinFieldNames[i];
-                joinFieldNames[0, i] = o.LeftSideFieldName;
-                joinFieldNames[1, i] = o.RightSideFieldName;
-                Log.Debug($"Adding join field for Join {i}: Left {o.LeftSideFieldName} / Right {o.RightSideFieldName}");
+                JoinFieldName joinFieldName = pipeToImport.JoinFieldNames[i];
+                joinFieldNames[0, i] = joinFieldName.LeftSideFieldName;
+                joinFieldNames[1, i] = joinFieldName.RightSideFieldName;
+                Log.Debug($"Adding join field for Join {i}: Left {joinFieldName.LeftSideFieldName} / Right {joinFieldName.RightSideFieldName}");
             }
 
             geoMediaPipe.JoinFieldNames = joinFieldNames;
@@ -81,7 +81,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             geoMediaRecordset = geoMediaPipe.OutputRecordset as GRecordset;
             GeoMediaQuery = geoMediaRecordset.GetExtension("Name") as Query;
-            AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+            AddExtendedProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return geoMediaRecordset;
         }

@@ -89,7 +89,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             GeoMediaQuery = inputRecordset.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
 
 
-            AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+            AddExtendedProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return inputRecordset;
         }

@@ -22,13 +22,13 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
         private const string PipeTypeName = @"OriginatingPipe";
         private const string PrimaryGeometryPropertyName = "PrimaryGeometryFieldName";
         private const int ConnectionStatusConnected = 1;
-        private readonly GMPClient.GeometryStorageService _geometryStoregService;
+        private readonly GMPClient.GeometryStorageService _geometryStorageService;
         private readonly Dictionary<string, GMGDO.GRecordset> _runCache = new();
 
         public OriginatingPipeImportExporter(GeoMediaApplication geoMediaApplication, GMPClient.GeometryStorageService geometryStorageService)
             : base(geoMediaApplication)
         {
-            this._geometryStoregService = geometryStorageService;
+            this._geometryStorageService = geometryStorageService;
         }
 
         public void ClearRunCache()
@@ -67,8 +67,8 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             // Queries in the features folder should be reused if all parameters are identical
 
-            var application = GeoMediaApplication.Document as GMGeoMedia.Document;
-            var geoMediaConnections = application.Connections as GMPClient.Connections;
+            var document = GeoMediaApplication.Document as GMGeoMedia.Document;
+            var geoMediaConnections = document.Connections as GMPClient.Connections;
             GMPClient.Connection connection = geoMediaConnections.Item(pipeToImport.ConnectionName)
                 ?? throw new ImportException((int)ExceptionCause.CreationFailedBecauseConnectionIsMissing, pipeToImport.GetType().Name, pipeToImport.ConnectionName);
 
@@ -85,7 +85,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
                 return cachedRecordset;
             }
 
-            GMPDBPipe.Queries queryFeaturesFolder = ((application.QueryFolder as GMPDBPipe.QueryFolder).QuerySubFolders[FeatureQueryFolderName] as GMPDBPipe.QueryFolder).Queries;
+            GMPDBPipe.Queries queryFeaturesFolder = ((document.QueryFolder as GMPDBPipe.QueryFolder).QuerySubFolders[FeatureQueryFolderName] as GMPDBPipe.QueryFolder).Queries;
             GMPClient.OriginatingPipe originatingPipe = null;
 
             GMGDO.GRecordset recordset = null;
@@ -148,12 +148,12 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
                     {
                         originatingPipe.GeometryFieldName = originatingPipeGeometryFieldName;
 
-                        var spatialFilters = application.SpatialFilters as GMPClient.SpatialFilters;
+                        var spatialFilters = document.SpatialFilters as GMPClient.SpatialFilters;
                         if (spatialFilters is not null && spatialFilters.Default is not null)
                         {
                             // Spatial filter isn't exported, i.e. it can only be stored here
                             var spatialFilter = spatialFilters.Default.Geometry;
-                            _geometryStoregService.GeometryToStorage(spatialFilter, out object persistedGeometry);
+                            _geometryStorageService.GeometryToStorage(spatialFilter, out object persistedGeometry);
                             originatingPipe.SpatialFilter = persistedGeometry;
                             originatingPipe.SpatialOperator = spatialFilters.Default.Operator;
                         }

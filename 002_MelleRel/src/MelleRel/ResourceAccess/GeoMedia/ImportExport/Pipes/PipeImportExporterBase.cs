@@ -72,7 +72,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             }
         }
 
-        protected void AddExtendendProgIdProperty(Pipe pipeToImport, string progIdPropertyValue)
+        protected void AddExtendedProgIdProperty(Pipe pipeToImport, string progIdPropertyValue)
         {
             if (pipeToImport.DoesPipeSupportProgId)
             {

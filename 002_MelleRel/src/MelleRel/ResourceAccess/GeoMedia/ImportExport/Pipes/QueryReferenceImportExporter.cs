@@ -19,7 +19,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
     /// </summary>
     internal class QueryReferenceImportExporter : PipeImportExporterBase<QueryReference, GRecordset>, IRunCacheable
     {
-        private const string ElrevanQueryGroupPropertyName = "AMTQUERYGROUP";
+        private const string AmtQueryGroupPropertyName = "AMTQUERYGROUP";
         private readonly IGeoMediaQueryFolderResourceAccess _queryFolderResourceAccess;
         private readonly Dictionary<string, GRecordset> _runCache = new Dictionary<string, GRecordset>();
 

@@ -67,15 +67,15 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             for (int i = 1; i <= geoMediaPipelineObject.FieldDefinitions.Count; i++)
             {
-                var geoMediaFieldDefintion = geoMediaPipelineObject.FieldDefinitions[i];
+                var geoMediaFieldDefinition = geoMediaPipelineObject.FieldDefinitions[i];
 
                 var domainModelFieldDefinition = new DomainModel.Query.FieldDefinition
                 {
-                    InputName = geoMediaFieldDefintion.InputName,
+                    InputName = geoMediaFieldDefinition.InputName,
                     Attributes =
-                        (int?)GetAttributeValueOrNull<int?>(()=>geoMediaFieldDefintion.Attributes),
-                    ForceReadOnly = (bool?)GetAttributeValueOrNull<bool?>(() => geoMediaFieldDefintion.ForceReadOnly),
-                    OutputName = geoMediaFieldDefintion.OutputName
+                        (int?)GetAttributeValueOrNull<int?>(()=>geoMediaFieldDefinition.Attributes),
+                    ForceReadOnly = (bool?)GetAttributeValueOrNull<bool?>(() => geoMediaFieldDefinition.ForceReadOnly),
+                    OutputName = geoMediaFieldDefinition.OutputName
                 };
                 result.FieldDefinitions.Add(domainModelFieldDefinition);
             }

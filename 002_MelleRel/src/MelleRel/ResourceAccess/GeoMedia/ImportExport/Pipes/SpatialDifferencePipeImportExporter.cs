@@ -55,7 +55,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             this.GeoMediaQuery = outputRecordset.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
 
             // Add/Modify extended properties according to the value of pipeToImport.DoesPipeSupportProgId
-            this.AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+            this.AddExtendedProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return outputRecordset;
         }

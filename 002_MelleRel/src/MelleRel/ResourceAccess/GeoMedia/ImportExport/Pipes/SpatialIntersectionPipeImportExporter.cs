@@ -24,23 +24,23 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
         protected override PipelineBase ExportRecursive(Intergraph.GeoMedia.PPipe.SpatialIntersectionPipe geoMediaPipelineObject, PipelineImportExportAllocatorBase exporterAllocator)
         {
-            SpatialIntersectionPipe domainSpatialIntersectionpPipe = new SpatialIntersectionPipe();
+            SpatialIntersectionPipe domainSpatialIntersectionPipe = new SpatialIntersectionPipe();
 
             GRecordset leftInputRecordset = geoMediaPipelineObject.LeftRecordset;
             PipelineBase leftInput = GetInputPipeline(leftInputRecordset, exporterAllocator);
-            domainSpatialIntersectionpPipe.LeftInput = leftInput;
-            domainSpatialIntersectionpPipe.LeftGeometryFieldName = geoMediaPipelineObject.LeftGeometryFieldName;
+            domainSpatialIntersectionPipe.LeftInput = leftInput;
+            domainSpatialIntersectionPipe.LeftGeometryFieldName = geoMediaPipelineObject.LeftGeometryFieldName;
 
             GRecordset rightInputRecordset = geoMediaPipelineObject.RightRecordset;
             PipelineBase rightInput = GetInputPipeline(rightInputRecordset, exporterAllocator);
-            domainSpatialIntersectionpPipe.RightInput = rightInput;
-            domainSpatialIntersectionpPipe.RightGeometryFieldName = geoMediaPipelineObject.RightGeometryFieldName;
+            domainSpatialIntersectionPipe.RightInput = rightInput;
+            domainSpatialIntersectionPipe.RightGeometryFieldName = geoMediaPipelineObject.RightGeometryFieldName;
 
-            domainSpatialIntersectionpPipe.SpatialOperator = geoMediaPipelineObject.SpatialOperator;
-            domainSpatialIntersectionpPipe.OutputGeometryFieldName = geoMediaPipelineObject.OutputGeometryFieldName;
-            domainSpatialIntersectionpPipe.OutputStatusFieldName = geoMediaPipelineObject.OutputStatusFieldName;
+            domainSpatialIntersectionPipe.SpatialOperator = geoMediaPipelineObject.SpatialOperator;
+            domainSpatialIntersectionPipe.OutputGeometryFieldName = geoMediaPipelineObject.OutputGeometryFieldName;
+            domainSpatialIntersectionPipe.OutputStatusFieldName = geoMediaPipelineObject.OutputStatusFieldName;
 
-            return domainSpatialIntersectionpPipe;
+            return domainSpatialIntersectionPipe;
         }
 
 
@@ -66,7 +66,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             GRecordset geoMediaRecordset = geoMediaSpatialIntersectionPipe.OutputRecordset;
             GeoMediaQuery = geoMediaRecordset.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
-            AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+            AddExtendedProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return geoMediaRecordset;
         }

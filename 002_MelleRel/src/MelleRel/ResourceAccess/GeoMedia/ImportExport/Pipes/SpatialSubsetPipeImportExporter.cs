@@ -72,7 +72,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             GMGDO.GRecordset outputRecordset = spatialSubsetPipe.OutputRecordset;
             this.GeoMediaQuery = outputRecordset.GetExtension("Name") as GMPDBPipe.Query;
 
-            this.AddExtendendProgIdProperty(pipeToImport, ProgIdPropertyValue);
+            this.AddExtendedProgIdProperty(pipeToImport, ProgIdPropertyValue);
 
             return outputRecordset;
         }

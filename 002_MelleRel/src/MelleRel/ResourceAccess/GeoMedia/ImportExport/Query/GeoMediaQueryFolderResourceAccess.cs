@@ -38,7 +38,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
             SetupQueryNames();
         }
 
-        public int NumberOfAllAvalableQueries
+        public int NumberOfAllAvailableQueries
         {
             get
             {
@@ -198,7 +198,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
                 return _visibleQueries[index];
             }
 
-            if (index > 0 && index <= this.NumberOfAllAvalableQueries)
+            if (index > 0 && index <= this.NumberOfAllAvailableQueries)
             {
                 Log.Debug($"Get query from hidden folder. Index:{index - _visibleQueries.Count}");
                 return _hiddenQueries[index - _visibleQueries.Count];

@@ -44,27 +44,27 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
                     .ImportRecursive(pipeToImport.Input,
                 _queryInputPipelineImportExportAllocator, pipeToImport.Name);
 
-            var pipe = recordSetFromXml.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
+            var importedQuery = recordSetFromXml.GetExtension("Name") as Intergraph.GeoMedia.PDBPipe.Query;
 
             string queryNameToImport = pipeToImport.Name;
 
-            if (pipeToImport.Input is NorbemexProPipe && !string.IsNullOrEmpty(pipe.Name) && pipe.Name != pipeToImport.Name)
+            if (pipeToImport.Input is NorbemexProPipe && !string.IsNullOrEmpty(importedQuery.Name) && importedQuery.Name != pipeToImport.Name)
             {
-                queryNameToImport = pipe.Name;
+                queryNameToImport = importedQuery.Name;
             }
 
-            var querToDelete = _queryFolderResourceAccess.LoadQueryFromFolder(queryNameToImport);
+            var queryToDelete = _queryFolderResourceAccess.LoadQueryFromFolder(queryNameToImport);
 
-            if (querToDelete != null)
+            if (queryToDelete != null)
             {
-                Log.Info("Remove the query "+querToDelete.Name + " as it will be replaced with new one from import.");
+                Log.Info("Remove the query "+queryToDelete.Name + " as it will be replaced with new one from import.");
                 _queryFolderResourceAccess.RemoveQueryFromFolder(queryNameToImport);
             }
 
-            pipe.Name = queryNameToImport;
-            pipe.Description = pipeToImport.Description;
+            importedQuery.Name = queryNameToImport;
+            importedQuery.Description = pipeToImport.Description;
 
-            _queryFolderResourceAccess.AddQueryToFolder(pipe);
+            _queryFolderResourceAccess.AddQueryToFolder(importedQuery);
 
             SetExtendedProperty(recordSetFromXml, AmtQueryGroupPropertyName, pipeToImport.QueryGroup);
             SetExtendedProperty(recordSetFromXml, ControlProgIdPropertyName, pipeToImport.ControlPropertyId);
