@@ -293,14 +293,13 @@ public class GeoMediaApplicationResourceAccess : IGeoMediaApplicationResourceAcc
 
     private static List<string> GetMissingQueryNames(List<Query> allSuccessfullyReadQueries, List<ProcessedItemReference> errors)
     {
-        var missingNamesDueToOwnReferences = allSuccessfullyReadQueries
-                                             .SelectMany(q => q.DependingQueryNames)
-                                             .Distinct()
-                                             .ToList()
-                                             .Where(queryName => !allSuccessfullyReadQueries.Any(s => s.Name == queryName) &&
-                                                                 !errors.Any(e => e.ProcessedItemName == queryName))
-                                             .ToList();
-        return missingNamesDueToOwnReferences;
+        return allSuccessfullyReadQueries
+               .SelectMany(q => q.DependingQueryNames)
+               .Distinct()
+               .ToList()
+               .Where(queryName => !allSuccessfullyReadQueries.Any(s => s.Name == queryName) &&
+                                   !errors.Any(e => e.ProcessedItemName == queryName))
+               .ToList();
     }
 
     #endregion

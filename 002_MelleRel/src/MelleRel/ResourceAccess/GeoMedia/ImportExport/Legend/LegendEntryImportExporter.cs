@@ -554,7 +554,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             for (int i = 1; i <= entryToSave.DisplayEntries.Count; i++)
             {
-                var entryBeforeClassification = subDisplayEntriesBefore[i - 1] as PView.LegendEntry;
+                var entryBeforeClassification = subDisplayEntriesBefore[i - 1];
                 var classificationSubEntry = entryToSave.DisplayEntries[i] as PView.LegendEntry;
 
                 classificationSubEntry.DisplayMode = entryBeforeClassification.DisplayMode;
@@ -673,9 +673,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             if (currentEntryToSave is LegendEntryReference source)
             {
-                string nameReference = source.Name;
-                LegendEntry subEntry = FirstOrDefaultLegendEntryByName(existingDisplayEntries, nameReference);
-                return subEntry;
+                return FirstOrDefaultLegendEntryByName(existingDisplayEntries, source.Name);
             }
 
             return null;

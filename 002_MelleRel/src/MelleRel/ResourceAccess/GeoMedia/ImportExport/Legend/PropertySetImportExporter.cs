@@ -35,7 +35,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
 
             for (int i = 1; i <= geoMediaProperties.Count; i++)
             {
-                GMProperty geoMediaProperty = (GMProperty)geoMediaProperties[i];
+                GMProperty geoMediaProperty = geoMediaProperties[i];
 
                 PropertySet property = new PropertySet
                 {
@@ -68,7 +68,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
                 }
                 else
                 {
-                    ((IGMProperty)(propertySetToAppendImportedData[geoMediaProperty.Name])).Value = geoMediaProperty
+                    propertySetToAppendImportedData[geoMediaProperty.Name].Value = geoMediaProperty
                                                                                                 .Value;
                 }
             }
@@ -84,7 +84,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             for (int i = 1; i <= propertySetToAppendImportedData.Count; i++)
             {
-                if (((IGMProperty)propertySetToAppendImportedData[i]).Name == name)
+                if (propertySetToAppendImportedData[i].Name == name)
                 {
                     return i;
                 }

@@ -85,7 +85,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
                 return cachedRecordset;
             }
 
-            GMPDBPipe.Queries queryFeaturesFolder = ((document.QueryFolder as GMPDBPipe.QueryFolder).QuerySubFolders[FeatureQueryFolderName] as GMPDBPipe.QueryFolder).Queries;
+            GMPDBPipe.Queries queryFeaturesFolder = (document.QueryFolder as GMPDBPipe.QueryFolder).QuerySubFolders[FeatureQueryFolderName].Queries;
             GMPClient.OriginatingPipe originatingPipe = null;
 
             GMGDO.GRecordset recordset = null;
@@ -129,7 +129,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
                 {
                     // Create the originating pipe (to create the output recordset and to get the input/output schemas)
                     // such that it can be saved
-                    ((GMPClient.DGMConnections)geoMediaConnections).Item(pipeToImport.ConnectionName).CreateOriginatingPipe(out originatingPipe);
+                    geoMediaConnections.Item(pipeToImport.ConnectionName).CreateOriginatingPipe(out originatingPipe);
                     originatingPipe.Filter = pipeToImport.Filter;
                     originatingPipe.Table = pipeToImport.TableName;
 

@@ -47,11 +47,10 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
             Query geoMediaQuery;
             string queryName = GetQueryName(geoMediaPipelineObject, out geoMediaQuery);
 
-            QueryReference domaineQueryReference = new QueryReference
-                                                       {
-                                                           ReferencedQueryName = queryName
-                                                       };
-            return domaineQueryReference;
+            return new QueryReference
+                       {
+                           ReferencedQueryName = queryName
+                       };
         }
 
         #endregion

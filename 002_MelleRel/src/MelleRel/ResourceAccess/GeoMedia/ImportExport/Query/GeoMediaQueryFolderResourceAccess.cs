@@ -27,7 +27,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
             var queryFolder = (geoMediaApplication.Document as Document).QueryFolder as QueryFolder;
             _visibleQueryNames = new List<string>();
             _hiddenQueryNames = new List<string>();
-            _visibleQueries = (queryFolder.QuerySubFolders[VisibleQueriesFolderName] as QueryFolder).Queries;
+            _visibleQueries = queryFolder.QuerySubFolders[VisibleQueriesFolderName].Queries;
 
             var hiddenFolder = queryFolder.QuerySubFolders[HiddenQueriesFolderName];
             if (hiddenFolder != null)
@@ -64,7 +64,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
                 var allQueryNames = GetAllAvailableQueryNames();
                 if (allQueryNames.Any(n => n.Equals(queryReferenceName)))
                 {
-                    return GetQueryByName(queryReference as string);
+                    return GetQueryByName(queryReferenceName);
                 }
 
                 return null;

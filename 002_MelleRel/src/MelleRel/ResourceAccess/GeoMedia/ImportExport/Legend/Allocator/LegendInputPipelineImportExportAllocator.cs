@@ -34,8 +34,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend.Allocator
         /// <returns></returns>
         public override IPipeExporter GetExporter(GRecordset geoMediaRecordset)
         {
-            IPipeExporter exporter = base.GetExporter(geoMediaRecordset);
-            return exporter ?? QueryReferenceImportExporter;
+            return base.GetExporter(geoMediaRecordset) ?? QueryReferenceImportExporter;
         }
 
         /// <summary>
