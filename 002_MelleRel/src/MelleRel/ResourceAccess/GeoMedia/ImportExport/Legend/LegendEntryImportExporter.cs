@@ -393,7 +393,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
                             Log.Error("No changes in the group entries. Importing group entry without referenced display entry " + currentEntryToSave.DisplayName() + ".");
                             processingResult.Add(ProcessedItemReference.CreateProcessedItemReference(currentEntryToSave.Name,
                                 ProcessedItemCategory.LegendGroupEntry,
-                                1508,
+                                DomainModel.ImportErrorCode.DuplicateGroupEntries,
                                 currentEntryToSave.DisplayName()));
                         }
                     }

@@ -25,7 +25,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             exportPipe.InputDistance = geoMediaPipelineObject.InputDistance;
 
-            if (geoMediaPipelineObject.DistanceType != (GMBufferZoneDistanceConstants)1)
+            if (geoMediaPipelineObject.DistanceType != GMBufferZoneDistanceConstants.gmBufferConstantDistance)
             {
                 exportPipe.InputDistanceFieldName = geoMediaPipelineObject.InputDistanceFieldName;
             }
@@ -58,7 +58,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
             geoMediaPipeline.InputDistance = pipeToImport.InputDistance;
 
-            if (geoMediaPipeline.DistanceType != (GMBufferZoneDistanceConstants)1)
+            if (geoMediaPipeline.DistanceType != GMBufferZoneDistanceConstants.gmBufferConstantDistance)
             {
                 geoMediaPipeline.InputDistanceFieldName = pipeToImport.InputDistanceFieldName;
             }
