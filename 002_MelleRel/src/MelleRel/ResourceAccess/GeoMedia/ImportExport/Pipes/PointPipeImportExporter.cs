@@ -13,12 +13,4 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
         {
         }
     }
-
-    internal class LbPointPipeImportExporter : Pipes.NorbemexProPipeImportExporter<PointPipe>
-    {
-        public LbPointPipeImportExporter(Application geoMediaApplication, IGeoMediaQueryFolderResourceAccess queryFolderResourceAccess)
-            : base(geoMediaApplication, queryFolderResourceAccess, NorbemexProPipeHelper.GetAllNorbemexProPipeTypeNames()[12])
-        {
-        }
-    }
 }
