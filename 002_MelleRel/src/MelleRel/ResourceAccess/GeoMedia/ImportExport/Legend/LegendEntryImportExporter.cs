@@ -48,18 +48,18 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             var failedItemReferences = new List<ProcessedItemReference>();
             var successfulItems = new List<MelleRel.DomainModel.Legend.LegendEntryBase>();
-            var displayEntryImportResult = ExportDisplayLegendEntries(legend, exportOnlyVisibleLegendEntries);
+            var displayEntryExportResult = ExportDisplayLegendEntries(legend, exportOnlyVisibleLegendEntries);
 
-            var displayEntryNames = displayEntryImportResult.SuccessfulItems.Select(s => s.Name).ToList();
-            displayEntryNames.AddRange(displayEntryImportResult.FailedItems.Select(f => f.ProcessedItemName));
+            var displayEntryNames = displayEntryExportResult.SuccessfulItems.Select(s => s.Name).ToList();
+            displayEntryNames.AddRange(displayEntryExportResult.FailedItems.Select(f => f.ProcessedItemName));
 
-            var groupEntryImportResult = ExportGroupLegendEntries(legend, exportOnlyVisibleLegendEntries, displayEntryNames);
+            var groupEntryExportResult = ExportGroupLegendEntries(legend, exportOnlyVisibleLegendEntries, displayEntryNames);
 
-            FilterAllGroupEntriesReferencingFailedDisplayEntries(displayEntryImportResult, groupEntryImportResult);
-            successfulItems.AddRange(displayEntryImportResult.SuccessfulItems.Cast<MelleRel.DomainModel.Legend.LegendEntryBase>());
-            successfulItems.AddRange(groupEntryImportResult.SuccessfulItems);
-            failedItemReferences.AddRange(displayEntryImportResult.FailedItems);
-            failedItemReferences.AddRange(groupEntryImportResult.FailedItems);
+            FilterAllGroupEntriesReferencingFailedDisplayEntries(displayEntryExportResult, groupEntryExportResult);
+            successfulItems.AddRange(displayEntryExportResult.SuccessfulItems.Cast<MelleRel.DomainModel.Legend.LegendEntryBase>());
+            successfulItems.AddRange(groupEntryExportResult.SuccessfulItems);
+            failedItemReferences.AddRange(displayEntryExportResult.FailedItems);
+            failedItemReferences.AddRange(groupEntryExportResult.FailedItems);
 
             return new RequestResult<MelleRel.DomainModel.Legend.LegendEntryBase>(successfulItems, failedItemReferences);
         }
@@ -393,7 +393,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
                             Log.Error("No changes in the group entries. Importing group entry without referenced display entry " + currentEntryToSave.DisplayName() + ".");
                             processingResult.Add(ProcessedItemReference.CreateProcessedItemReference(currentEntryToSave.Name,
                                 ProcessedItemCategory.LegendGroupEntry,
-                                1508,
+                                DomainModel.ImportErrorCode.DuplicateGroupEntries,
                                 currentEntryToSave.DisplayName()));
                         }
                     }
@@ -554,7 +554,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             for (int i = 1; i <= entryToSave.DisplayEntries.Count; i++)
             {
-                var entryBeforeClassification = subDisplayEntriesBefore[i - 1] as PView.LegendEntry;
+                var entryBeforeClassification = subDisplayEntriesBefore[i - 1];
                 var classificationSubEntry = entryToSave.DisplayEntries[i] as PView.LegendEntry;
 
                 classificationSubEntry.DisplayMode = entryBeforeClassification.DisplayMode;
@@ -673,9 +673,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Legend
         {
             if (currentEntryToSave is LegendEntryReference source)
             {
-                string nameReference = source.Name;
-                LegendEntry subEntry = FirstOrDefaultLegendEntryByName(existingDisplayEntries, nameReference);
-                return subEntry;
+                return FirstOrDefaultLegendEntryByName(existingDisplayEntries, source.Name);
             }
 
             return null;

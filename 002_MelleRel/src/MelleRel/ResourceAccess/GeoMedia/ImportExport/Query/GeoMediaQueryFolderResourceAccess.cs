@@ -27,7 +27,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
             var queryFolder = (geoMediaApplication.Document as Document).QueryFolder as QueryFolder;
             _visibleQueryNames = new List<string>();
             _hiddenQueryNames = new List<string>();
-            _visibleQueries = (queryFolder.QuerySubFolders[VisibleQueriesFolderName] as QueryFolder).Queries;
+            _visibleQueries = queryFolder.QuerySubFolders[VisibleQueriesFolderName].Queries;
 
             var hiddenFolder = queryFolder.QuerySubFolders[HiddenQueriesFolderName];
             if (hiddenFolder != null)
@@ -38,7 +38,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
             SetupQueryNames();
         }
 
-        public int NumberOfAllAvalableQueries
+        public int NumberOfAllAvailableQueries
         {
             get
             {
@@ -64,7 +64,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
                 var allQueryNames = GetAllAvailableQueryNames();
                 if (allQueryNames.Any(n => n.Equals(queryReferenceName)))
                 {
-                    return GetQueryByName(queryReference as string);
+                    return GetQueryByName(queryReferenceName);
                 }
 
                 return null;
@@ -198,7 +198,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Query
                 return _visibleQueries[index];
             }
 
-            if (index > 0 && index <= this.NumberOfAllAvalableQueries)
+            if (index > 0 && index <= this.NumberOfAllAvailableQueries)
             {
                 Log.Debug($"Get query from hidden folder. Index:{index - _visibleQueries.Count}");
                 return _hiddenQueries[index - _visibleQueries.Count];
