@@ -241,7 +241,7 @@ namespace MelleRel
 
             services.AddTransient<NewConfigNamePageViewModel>();
             services.AddTransient<NewConfigScaleDefinitionPageViewModel>();
-            services.AddTransient<NewConfigLegelStateDefinitionPageViewModel>();
+            services.AddTransient<NewConfigLegalStateDefinitionPageViewModel>();
             services.AddTransient<NewConfigFileSelectionPageViewModel>();
             services.AddTransient<NewConfigLegendEntryEditorPageViewModel>();
             services.AddTransient<NewConfigSaveSummaryPageViewModel>();
@@ -266,130 +266,130 @@ namespace MelleRel
             services.AddTransient<AboutDialogViewModel>();
 
             var importQueryNavigationRegistry = new NavigationRegistry();
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
                 typeof(SelectQueryFilePageViewModel),
                 typeof(VariableEditorPageViewModel),
                 NavigationTrigger.OptionalUserRequest));
 
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(SelectQueryFilePageViewModel),
               typeof(QueryLoadSummaryPageViewModel),
               NavigationTrigger.Normal));
 
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(VariableEditorPageViewModel),
               typeof(QueryLoadSummaryPageViewModel),
               NavigationTrigger.Normal));
 
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
                typeof(QueryLoadSummaryPageViewModel),
                typeof(QueryImportSummaryPageViewModel),
                NavigationTrigger.Normal));
 
 
             var exportQueryNavigationRegistry = new NavigationRegistry();
-            exportQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(QueryExportSelectionPageViewModel),
               typeof(SaveQueryFilePageViewModel),
               NavigationTrigger.Normal));
 
-            exportQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(SaveQueryFilePageViewModel),
               typeof(QueryExportSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var exportLegendNavigationRegistry = new NavigationRegistry();
-            exportLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendExportOptionsPageViewModel),
               typeof(LegendExportFileOptionPageViewModel),
               NavigationTrigger.Normal));
 
-            exportLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendExportFileOptionPageViewModel),
               typeof(LegendExportSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var importLegendNavigationRegistry = new NavigationRegistry();
-            importLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendImportOptionsPageViewModel),
               typeof(LegendImportFileOptionPageViewModel),
               NavigationTrigger.Normal));
 
-            importLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendImportFileOptionPageViewModel),
               typeof(LegendImportSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var configurationNavigationRegistry = new NavigationRegistry();
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigNamePageViewModel),
               typeof(NewConfigScaleDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigScaleDefinitionPageViewModel),
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               typeof(NewConfigFileSelectionPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigFileSelectionPageViewModel),
               typeof(NewConfigLegendEntryEditorPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigLegendEntryEditorPageViewModel),
               typeof(NewConfigSaveSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var importByConfigurationNavigationRegistry = new NavigationRegistry();
-            importByConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importByConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(ImportLegendConfigSelectionPageViewModel),
               typeof(LegendImportOptionsPageViewModel),
               NavigationTrigger.Normal));
 
-            importByConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importByConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendImportOptionsPageViewModel),
               typeof(ImportLegendConfigSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var modifyConfigurationNavigationRegistry = new NavigationRegistry();
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(ModifyConfigSelectionPageViewModel),
               typeof(NewConfigNamePageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigNamePageViewModel),
               typeof(NewConfigScaleDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigScaleDefinitionPageViewModel),
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               typeof(NewConfigFileSelectionPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigFileSelectionPageViewModel),
               typeof(NewConfigLegendEntryEditorPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigLegendEntryEditorPageViewModel),
               typeof(NewConfigSaveSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var deleteConfigurationNavigationRegistry = new NavigationRegistry();
-            deleteConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            deleteConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(DeleteConfigSelectionPageViewModel),
               typeof(DeleteConfigSummaryPageViewModel),
               NavigationTrigger.Normal));

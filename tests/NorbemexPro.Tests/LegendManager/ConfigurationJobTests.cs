@@ -78,7 +78,7 @@ namespace NorbemexPro.Tests.LegendManager
             scalePage.ScaleRanges[0].ToValue = 2000;
             scalePage.ScaleRanges[0].TextFactor = 2;
             scalePage.AddingAdditionalCommand.Execute(null);
-            var statePage = await Host.NextAsync<NewConfigLegelStateDefinitionPageViewModel>(wizard);
+            var statePage = await Host.NextAsync<NewConfigLegalStateDefinitionPageViewModel>(wizard);
             statePage.ColorConfigurations.Single(c => c.LegalState == LegalState.P).SelectedColor = Color.Blue;
             var filePage = await Host.NextAsync<NewConfigFileSelectionPageViewModel>(wizard);
             filePage.PrimaryFileName = legendFile;
@@ -118,7 +118,7 @@ namespace NorbemexPro.Tests.LegendManager
             namePage.MutationNumber = 8;
             var scalePage = await Host.NextAsync<NewConfigScaleDefinitionPageViewModel>(wizard);
             scalePage.ScaleRanges.Single().LineFactor = 3;
-            var statePage = await Host.NextAsync<NewConfigLegelStateDefinitionPageViewModel>(wizard);
+            var statePage = await Host.NextAsync<NewConfigLegalStateDefinitionPageViewModel>(wizard);
             Assert.Equal(LegalState.P, statePage.ColorConfigurations.Single().LegalState);
             await Host.NextAsync<NewConfigFileSelectionPageViewModel>(wizard);
             var entryPage = await Host.NextAsync<NewConfigLegendEntryEditorPageViewModel>(wizard);

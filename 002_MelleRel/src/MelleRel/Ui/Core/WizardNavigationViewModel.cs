@@ -71,13 +71,13 @@ namespace MelleRel.Ui.Core
 
         public override async Task<bool> LeavingAsync()
         {
-            bool leavedSuccessfully = await CurrentPageViewModel.LeavingAsync();
-            if (leavedSuccessfully)
+            bool leftSuccessfully = await CurrentPageViewModel.LeavingAsync();
+            if (leftSuccessfully)
             {
                 _pageNavigationService.CurrentView = null;
                 await base.LeavingAsync();
             }
-            return leavedSuccessfully;
+            return leftSuccessfully;
         }
 
         public bool Processing

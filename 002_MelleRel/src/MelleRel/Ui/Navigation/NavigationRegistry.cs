@@ -33,7 +33,7 @@ namespace MelleRel.Ui.Navigation
         #region Methods
 
         /// <exception cref="ArgumentException"></exception>
-        public void RegistereNavigation(NavigationPath path)
+        public void RegisterNavigation(NavigationPath path)
         {
             if (_navigationRegistry.Any(p => p.CompareNavigationSource(path)))
             {

@@ -185,10 +185,10 @@ namespace MelleRel.Ui.ViewModels.Data
         #endregion
 
         #region Private
-        private LegalStateViewModel CreateStateViewModel(LegalState state, List<LegalState> configuratedStates)
+        private LegalStateViewModel CreateStateViewModel(LegalState state, List<LegalState> configuredStates)
         {
             var vm = new LegalStateViewModel(state);
-            if (configuratedStates.Contains(state))
+            if (configuredStates.Contains(state))
             {
                 vm.IsSelected = true;
             }

@@ -13,10 +13,10 @@ namespace MelleRel.Ui.ViewModels.Pages
     {
         private readonly Translator _translator;
 
-        public LegendExportFileOptionPageViewModel(Translator transaltor)
+        public LegendExportFileOptionPageViewModel(Translator translator)
             : base(UseCaseRelatedDataKey.LegendFile, UseCaseRelatedDataKey.QueryFile)
         {
-            _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
+            _translator = translator ?? throw new ArgumentNullException(nameof(translator));
 
             ContentHeader = _translator.GetTranslatedString("SaveLegendFile");
             SecondFileControlHeader = _translator.GetTranslatedString("SaveQueryFile");
@@ -34,7 +34,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             }
 
             SetupPageHeader();
-            CanNavigateNext = CanProcceed();
+            CanNavigateNext = CanProceed();
         }
 
         protected override void OnBrowsePrimaryFile()

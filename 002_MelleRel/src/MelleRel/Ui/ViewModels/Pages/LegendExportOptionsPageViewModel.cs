@@ -20,9 +20,9 @@ namespace MelleRel.Ui.ViewModels.Pages
         private List<LegalStateAbbreviation> _legalStateAbbreviations;
         private LegalStateAbbreviation _selectedLegalStateAbbreviation;
 
-        public LegendExportOptionsPageViewModel(Translator transaltor)
+        public LegendExportOptionsPageViewModel(Translator translator)
         {
-            _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
+            _translator = translator ?? throw new ArgumentNullException(nameof(translator));
 
             _legalStateAbbreviations = LegalStateAbbreviation.ModelLanguageSpecificAbbreviations();
         }

@@ -33,10 +33,10 @@ namespace MelleRel.Ui.ViewModels.Pages
 
         #region Constructors
 
-        public LegendImportFileOptionPageViewModel(ILegendManager legendManager, Translator transaltor)
+        public LegendImportFileOptionPageViewModel(ILegendManager legendManager, Translator translator)
             : base(UseCaseRelatedDataKey.LegendFile, UseCaseRelatedDataKey.QueryFile, false)
         {
-            _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
+            _translator = translator ?? throw new ArgumentNullException(nameof(translator));
             _legendManager = legendManager ?? throw new ArgumentNullException(nameof(legendManager));
 
             ContentHeader = _translator.GetTranslatedString("SelectLegendFile");
@@ -60,7 +60,7 @@ namespace MelleRel.Ui.ViewModels.Pages
 
             HasSecondFileSelector = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.IncludeReferencedQueryImport);
             SetupPageHeader();
-            CanNavigateNext = CanProcceed();
+            CanNavigateNext = CanProceed();
         }
 
         #endregion
@@ -184,7 +184,7 @@ namespace MelleRel.Ui.ViewModels.Pages
                 isVariablesValid = ValidateSecondaryFileSelection();
             }
 
-            CanNavigateNext = isVariablesValid && CanProcceed();
+            CanNavigateNext = isVariablesValid && CanProceed();
         }
 
         private bool ValidatePrimaryFileSelection()

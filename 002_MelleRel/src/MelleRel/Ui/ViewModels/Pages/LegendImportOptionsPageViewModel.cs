@@ -34,9 +34,9 @@ namespace MelleRel.Ui.ViewModels.Pages
 
         #region Constructors
 
-        public LegendImportOptionsPageViewModel(Translator transaltor)
+        public LegendImportOptionsPageViewModel(Translator translator)
         {
-            _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
+            _translator = translator ?? throw new ArgumentNullException(nameof(translator));
 
             ContentHeader = _translator.GetTranslatedString("LegendImportOptions");
             PageHeader = _translator.GetTranslatedString("LegendImportOptionsHeader");

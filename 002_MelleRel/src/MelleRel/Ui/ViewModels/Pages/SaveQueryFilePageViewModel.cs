@@ -10,10 +10,10 @@ namespace MelleRel.Ui.ViewModels.Pages
     {
         private Translator _translator;
 
-        public SaveQueryFilePageViewModel(Translator transaltor)
+        public SaveQueryFilePageViewModel(Translator translator)
             :base(UseCaseRelatedDataKey.QueryFile)
         {
-            _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
+            _translator = translator ?? throw new ArgumentNullException(nameof(translator));
 
             ContentHeader = _translator.GetTranslatedString("SaveQueryFile");
             PageHeader = _translator.GetTranslatedString("SaveQueryFileHeader");

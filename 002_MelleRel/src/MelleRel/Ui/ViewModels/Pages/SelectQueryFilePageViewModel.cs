@@ -18,11 +18,11 @@ namespace MelleRel.Ui.ViewModels.Pages
 
         private bool disposedValue;
 
-        public SelectQueryFilePageViewModel(ILegendManager legendManager, Translator transaltor)
+        public SelectQueryFilePageViewModel(ILegendManager legendManager, Translator translator)
             :base(UseCaseRelatedDataKey.QueryFile)
         {
             _legendManager = legendManager ?? throw new ArgumentNullException(nameof(legendManager));
-            _translator = transaltor ?? throw new ArgumentNullException(nameof(transaltor));
+            _translator = translator ?? throw new ArgumentNullException(nameof(translator));
 
             ContentHeader = _translator.GetTranslatedString("SelectQueryFile");
             PageHeader = _translator.GetTranslatedString("SelectQueryFileHeader");

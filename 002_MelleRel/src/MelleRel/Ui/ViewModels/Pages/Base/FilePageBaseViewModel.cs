@@ -62,7 +62,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
                     Log.Info($"[UserAction] User changed primary file to {_primaryFileName}");
 
                     Parent.AddUseCaseRelatedData(_primaryFileKey, _primaryFileName);
-                    CanNavigateNext = CanProcceed();
+                    CanNavigateNext = CanProceed();
                     OnPropertyChanged(nameof(PrimaryFileName));
                 }
             }
@@ -81,7 +81,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
                     Log.Info($"[UserAction] User changed secondary file to {_secondaryFileName}");
 
                     Parent.AddUseCaseRelatedData(_secondaryFileKey, _secondaryFileName);
-                    CanNavigateNext = CanProcceed();
+                    CanNavigateNext = CanProceed();
                     OnPropertyChanged(nameof(SecondaryFileName));
                 }
             }
@@ -103,7 +103,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
             set
             {
                 _hasSecondary = value;
-                CanNavigateNext = CanProcceed();
+                CanNavigateNext = CanProceed();
                 OnPropertyChanged(nameof(HasSecondFileSelector));
             }
         }
@@ -137,7 +137,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
             Log.Info("[UserAction] User browses for secondary file.");
         }
 
-        protected bool CanProcceed()
+        protected bool CanProceed()
         {
             var result = !string.IsNullOrEmpty(PrimaryFileName);
             if (HasSecondFileSelector)

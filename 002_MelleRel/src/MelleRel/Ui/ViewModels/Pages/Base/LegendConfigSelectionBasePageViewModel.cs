@@ -19,7 +19,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
 
         private Translator _translator;
 
-        private List<ImportConfiguration> _availableConfigurtions;
+        private List<ImportConfiguration> _availableConfigurations;
 
         private string _storageLocation;
 
@@ -63,8 +63,8 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
 
         public List<ImportConfiguration> AvailableConfigurations
         {
-            get => _availableConfigurtions;
-            set => SetProperty(ref _availableConfigurtions, value);
+            get => _availableConfigurations;
+            set => SetProperty(ref _availableConfigurations, value);
         }
 
         public ImportConfiguration SelectedConfiguration

@@ -11,7 +11,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
     {
         private readonly Translator _translator;
 
-        private ImportConfiguration _configurarion;
+        private ImportConfiguration _configuration;
 
         public NewConfigFileSelectionPageViewModel(Translator translator)
             : base(UseCaseRelatedDataKey.LegendFile, UseCaseRelatedDataKey.QueryFile, true)
@@ -29,35 +29,35 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
         {
             await base.EnteringAsync();
 
-            _configurarion = Parent.GetUseCaseRelatedData<ImportConfiguration>(UseCaseRelatedDataKey.Configuration);
+            _configuration = Parent.GetUseCaseRelatedData<ImportConfiguration>(UseCaseRelatedDataKey.Configuration);
 
-            if (!string.IsNullOrEmpty(_configurarion.LegendFile))
+            if (!string.IsNullOrEmpty(_configuration.LegendFile))
             {
-                PrimaryFileName = _configurarion.LegendFile;
+                PrimaryFileName = _configuration.LegendFile;
             }
 
-            if (!string.IsNullOrEmpty(_configurarion.QueryFile))
+            if (!string.IsNullOrEmpty(_configuration.QueryFile))
             {
                 HasSecondFileSelector = true;
-                SecondaryFileName = _configurarion.QueryFile;
+                SecondaryFileName = _configuration.QueryFile;
             }
 
-            CanNavigateNext = CanProcceed();
+            CanNavigateNext = CanProceed();
         }
 
         public override Task<bool> LeavingAsync()
         {
-            _configurarion.LegendFile = PrimaryFileName;
+            _configuration.LegendFile = PrimaryFileName;
             if (HasSecondFileSelector)
             {
-                _configurarion.QueryFile = SecondaryFileName;
+                _configuration.QueryFile = SecondaryFileName;
             }
             else
             {
-                _configurarion.QueryFile = null;
+                _configuration.QueryFile = null;
             }
 
-            Parent.AddUseCaseRelatedData(UseCaseRelatedDataKey.Configuration, _configurarion);
+            Parent.AddUseCaseRelatedData(UseCaseRelatedDataKey.Configuration, _configuration);
 
             return base.LeavingAsync();
         }

@@ -79,7 +79,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                 .ToList();
 
             var validRangeSpec = new ValidRangeSpecification();
-            var validRangeFactorSec = new ValidRangeFactorSpecification();
+            var validRangeFactorSpec = new ValidRangeFactorSpecification();
             var relatedValidRangeSpec = new NoOverlappingScaleRangeSpecification(scaleRangeConfigurations);
             if (!validRangeSpec.And(relatedValidRangeSpec).IsSatisfiedBy(scaleConfigurationViewModel.ScaleConfiguration))
             {
@@ -87,7 +87,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                 WarningText = _translator.GetTranslatedString("NewConfigScaleRangeValidationWarning", 
                     scaleConfigurationViewModel.FromValue.ToString(), scaleConfigurationViewModel.ToValue.ToString());
             }
-            else if (!validRangeFactorSec.IsSatisfiedBy(scaleConfigurationViewModel.ScaleConfiguration))
+            else if (!validRangeFactorSpec.IsSatisfiedBy(scaleConfigurationViewModel.ScaleConfiguration))
             {
                 CanNavigateNext = false;
                 WarningText = _translator.GetTranslatedString("NewConfigScaleRangeFactorValidationWarning");

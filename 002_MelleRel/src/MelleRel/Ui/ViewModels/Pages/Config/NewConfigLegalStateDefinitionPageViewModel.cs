@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace MelleRel.Ui.ViewModels.Pages.Config
 {
-    internal class NewConfigLegelStateDefinitionPageViewModel : WizardPageViewModel, IDisposable
+    internal class NewConfigLegalStateDefinitionPageViewModel : WizardPageViewModel, IDisposable
     {
         #region class members
         private readonly IConfigurationManager _configurationManager;
@@ -25,7 +25,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
 
         #region c'tor
-        public NewConfigLegelStateDefinitionPageViewModel(Translator translator, IConfigurationManager configurationManager)
+        public NewConfigLegalStateDefinitionPageViewModel(Translator translator, IConfigurationManager configurationManager)
         {
             _translator = translator ?? throw new ArgumentNullException(nameof(translator));
             _configurationManager = configurationManager ?? throw new ArgumentNullException(nameof(configurationManager));
