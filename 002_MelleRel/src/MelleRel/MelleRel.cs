@@ -49,7 +49,7 @@ namespace MelleRel
         private const string LegacyLegendManagerProgId = "NORBEMEX_ET_LegendTools.LegendManager";
         private const int CommandCursorType = 126;
         private static readonly ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-        private LegendManagerView wnd1;
+        private LegendManagerView _legendManagerView;
         private bool _startLegacyLegendManagerOnClose;
         private IServiceScope _scope;
 
@@ -91,10 +91,10 @@ namespace MelleRel
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
             _scope = Services.CreateScope();
-            wnd1 = _scope.ServiceProvider.GetService<LegendManagerView>();
-            wnd1.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            _legendManagerView = _scope.ServiceProvider.GetService<LegendManagerView>();
+            _legendManagerView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-            wnd1.ShowDialog();
+            _legendManagerView.ShowDialog();
 
             if (_startLegacyLegendManagerOnClose)
             {
@@ -110,7 +110,7 @@ namespace MelleRel
         public void StartLegacyLegendManagerAfterClose()
         {
             _startLegacyLegendManagerOnClose = true;
-            wnd1?.Close();
+            _legendManagerView?.Close();
         }
 
         private void StartLegacyLegendManager()
@@ -146,8 +146,8 @@ namespace MelleRel
 
         public override void Deactivate()
         {
-            wnd1.Hide();
-            wnd1 = null;
+            _legendManagerView.Hide();
+            _legendManagerView = null;
 
             _scope.Dispose();
             _scope = null;
@@ -160,7 +160,7 @@ namespace MelleRel
 
         public override void Terminate()
         {
-            wnd1?.Close();
+            _legendManagerView?.Close();
             base.Terminate();
         }
 
@@ -638,9 +638,9 @@ namespace MelleRel
         {
             if (!LogManager.GetRepository().Configured)
             {
-                var pathAssemlyDir = new FileInfo(Assembly.GetExecutingAssembly().Location);
+                var assemblyFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
 
-                var pathConfig = new FileInfo(pathAssemlyDir.Directory.FullName + @"\LegendTools_log4net.config");
+                var pathConfig = new FileInfo(assemblyFile.Directory.FullName + @"\LegendTools_log4net.config");
 
                 var pathLogFile = Path.Combine(@"C:\Temp", "NorbemexPro", "legendTool.log");
                 if (File.Exists(pathLogFile)

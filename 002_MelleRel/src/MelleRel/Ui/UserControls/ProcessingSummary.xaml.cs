@@ -52,10 +52,10 @@ namespace MelleRel.Ui.UserControls
                 scrollViewer.ScrollChanged += (s, e) => LogScrollState("ScrollViewer.ScrollChanged");
             }
 
-            var hScrollBars = new List<ScrollBar>(FindAllVisualChildren<ScrollBar>(scrollViewer));
+            var scrollBars = new List<ScrollBar>(FindAllVisualChildren<ScrollBar>(scrollViewer));
             var sb = new StringBuilder();
             int hCount = 0;
-            foreach (var bar in hScrollBars)
+            foreach (var bar in scrollBars)
             {
                 if (bar.Orientation != Orientation.Horizontal)
                 {

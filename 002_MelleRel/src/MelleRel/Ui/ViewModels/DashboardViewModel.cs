@@ -17,7 +17,7 @@ namespace MelleRel.Ui.ViewModels
     {
         #region Private Fields
 
-        private readonly AboutDialogViewModel _aboutDialog;
+        private readonly AboutDialogViewModel _aboutDialogViewModel;
 
         private readonly ILegacyLegendManagerLauncher _legacyLegendManagerLauncher;
 
@@ -27,7 +27,7 @@ namespace MelleRel.Ui.ViewModels
 
         public DashboardViewModel(
             IDirectNavigationService navigationService,
-            AboutDialogViewModel aboutDialog,
+            AboutDialogViewModel aboutDialogViewModel,
             ILegacyLegendManagerLauncher legacyLegendManagerLauncher)
             : base(navigationService)
         {
@@ -48,7 +48,7 @@ namespace MelleRel.Ui.ViewModels
                 () => StartLegacyLegendManager(),
                 () => _legacyLegendManagerLauncher.IsLegacyLegendManagerAvailable);
 
-            _aboutDialog = aboutDialog ?? throw new System.ArgumentNullException(nameof(aboutDialog));
+            _aboutDialogViewModel = aboutDialogViewModel ?? throw new System.ArgumentNullException(nameof(aboutDialogViewModel));
         }
 
         #endregion
@@ -138,7 +138,7 @@ namespace MelleRel.Ui.ViewModels
             Log.Info("[UserAction] Open about dialog.");
             var aboutDialog = new AboutDialogView
             {
-                DataContext = _aboutDialog
+                DataContext = _aboutDialogViewModel
             };
 
             aboutDialog.ShowDialog();

@@ -52,7 +52,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             var legendFileName = Parent.GetUseCaseRelatedData<string>(UseCaseRelatedDataKey.LegendFile);
             string queryFile = null;
 
-            var exportAllLegends = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.ExportOnlyVisibleLegends);
+            var exportOnlyVisibleLegends = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.ExportOnlyVisibleLegends);
             bool exportTemplateLabelingEntries = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.CreateTemplateForAvEntries);
             bool exportReferencedQueries = Parent.GetUseCaseRelatedData<bool>(UseCaseRelatedDataKey.IncludeReferencedQueryExport);
             LegalStateAbbreviation legalStateAbbreviation = null;
@@ -71,7 +71,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             IsQueryProcessingRequested = exportReferencedQueries;
 
             LegendContext = new ProcessingSummaryViewModel(_translator, _translator.GetTranslatedString("LegendExportDetailHeader"));
-            var processedItems = _legendManager.ExportLegend(new LegendExportOptions(legendFileName, exportAllLegends, exportTemplateLabelingEntries, exportReferencedQueries, queryFile, legalStateAbbreviation));
+            var processedItems = _legendManager.ExportLegend(new LegendExportOptions(legendFileName, exportOnlyVisibleLegends, exportTemplateLabelingEntries, exportReferencedQueries, queryFile, legalStateAbbreviation));
 
             // Separate items of this section from general list by a condition
             var legendItems = processedItems.Where(pi => pi.Type == ProcessedItemCategory.LegendDisplayEntry || pi.Type == ProcessedItemCategory.LegendGroupEntry)

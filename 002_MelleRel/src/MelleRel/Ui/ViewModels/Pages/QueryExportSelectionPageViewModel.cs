@@ -104,19 +104,19 @@ namespace MelleRel.Ui.ViewModels.Pages
             {
                 foreach (var item in args.AddedItems)
                 {
-                    if (item is string legendName && !string.IsNullOrEmpty(legendName))
+                    if (item is string queryName && !string.IsNullOrEmpty(queryName))
                     {
-                        Log.Debug($"[UserAction] Selected {legendName}.");
-                        _selectedQueryNames.Add(legendName);
+                        Log.Debug($"[UserAction] Selected {queryName}.");
+                        _selectedQueryNames.Add(queryName);
                     }
                 }
 
                 foreach (var item in args.RemovedItems)
                 {
-                    if (item is string legendName && !string.IsNullOrEmpty(legendName))
+                    if (item is string queryName && !string.IsNullOrEmpty(queryName))
                     {
-                        Log.Debug($"[UserAction] Unselected {legendName}.");
-                        _selectedQueryNames.Remove(legendName);
+                        Log.Debug($"[UserAction] Unselected {queryName}.");
+                        _selectedQueryNames.Remove(queryName);
                     }
                 }
             }

@@ -54,9 +54,9 @@ namespace MelleRel.Ui.ViewModels.Pages
                 // Load the available data
                 QueryContext = new ProcessingSummaryViewModel(_translator, _translator.GetTranslatedString("QueryImportDetailHeader"));
 
-                var entryCol = Parent.GetUseCaseRelatedData<List<QueryImportData>>(UseCaseRelatedDataKey.DataToImport);
+                var dataToImport = Parent.GetUseCaseRelatedData<List<QueryImportData>>(UseCaseRelatedDataKey.DataToImport);
 
-                IEnumerable<ProcessedItemViewModel> processedItems = _legendManager.SaveQueries(entryCol).Where(pi => pi.Type is ProcessedItemCategory.Query)
+                IEnumerable<ProcessedItemViewModel> processedItems = _legendManager.SaveQueries(dataToImport).Where(pi => pi.Type is ProcessedItemCategory.Query)
                     .Select(s => new ProcessedItemViewModel(s.ProcessedItemName, s.Type, s.State, s.ErrorDetails != null ? _translator.GetTranslatedString(s.ErrorDetails.ErrorCode.ToString(), s.ErrorDetails.Parameters) : null));
 
                 QueryContext.ProcessedItems = new ObservableCollection<ProcessedItemViewModel>(processedItems);

@@ -165,9 +165,9 @@ namespace MelleRel.Ui.ViewModels.Pages
                     }
                 }
 
-                foreach (object? newItem in args.RemovedItems)
+                foreach (object? removedItem in args.RemovedItems)
                 {
-                    QueryImportDataViewModel query = newItem as QueryImportDataViewModel;
+                    QueryImportDataViewModel query = removedItem as QueryImportDataViewModel;
                     if (query is not null)
                     {
                         query.Selected = false;

@@ -83,10 +83,10 @@ namespace MelleRel.Ui.ViewModels.Pages.Base
 
         protected virtual void ImportQueryData(string queryFile)
         {
-            var executeQueries = LegendManager.ImportQueries(queryFile);
+            var processedQueries = LegendManager.ImportQueries(queryFile);
 
             QueryContext.ProcessedItems = new ObservableCollection<ProcessedItemViewModel>(
-                executeQueries.Select(qi =>
+                processedQueries.Select(qi =>
                     new ProcessedItemViewModel(
                         qi.ProcessedItemName,
                         qi.Type,

@@ -139,13 +139,13 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
         private ScaleConfigurationViewModel CreateNewRangeConfiguration(int newFromValue)
         {
             var newScaleFactors = new ScaleFactors { LineFactor = 1, TextFactor = 1, PointFactor = 1 };
-            var scaleRangeConfigurations = new ScaleRangeConfiguration()
+            var scaleRangeConfiguration = new ScaleRangeConfiguration()
             {
                 FromValue = newFromValue + 1,
                 ToValue = newFromValue + 1000,
                 ScaleFactors = newScaleFactors
             };
-            return GetViewModel(scaleRangeConfigurations);
+            return GetViewModel(scaleRangeConfiguration);
         }
 
         private ScaleConfigurationViewModel GetViewModel(ScaleRangeConfiguration scaleRangeConfiguration)
