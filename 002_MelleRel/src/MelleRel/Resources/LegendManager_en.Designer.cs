@@ -4,7 +4,7 @@ namespace MelleRel.Resources {
     /// </summary>
     // Diese Klasse wurde von der StronglyTypedResourceBuilder automatisch generiert
     // -Klasse über ein Tool wie ResGen oder Visual Studio automatisch generiert.
-    // Um Änderungen vorzunehmen, bearbeiten Sie die ressourcenWIN-Datei oder führen Sie ResGen
+    // Um Änderungen vorzunehmen, bearbeiten Sie die ResX-Datei oder führen Sie ResGen
     // mit der /str-Option erneut aus, oder Sie erstellen Ihr VS-Projekt neu.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
