@@ -258,10 +258,10 @@ namespace MelleRel
             services.AddTransient<DeleteConfigSummaryPageViewModel>();
 
             services.AddSingleton<Func<Type, ViewModel>>(
-                _ => (Func<Type, ViewModel>)ViewModelFactoryMethod);
+                _ => ViewModelFactoryMethod);
 
             services.AddSingleton<Func<Type, WizardPageViewModel>>(
-                _ => (Func<Type, WizardPageViewModel>)WizardPageViewModelFactoryMethod);
+                _ => WizardPageViewModelFactoryMethod);
 
             services.AddTransient<AboutDialogViewModel>();
 

@@ -20,8 +20,7 @@ namespace MelleRel.Ui.Core
         /// </summary>
         protected ViewModel()
         {
-            string className = GetType().FullName;
-            _log = LogManager.GetLogger(className);
+            _log = LogManager.GetLogger(GetType().FullName);
         }
         #region Lifecycle methods
 

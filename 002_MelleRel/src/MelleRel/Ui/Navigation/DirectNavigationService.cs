@@ -21,8 +21,7 @@ namespace MelleRel.Ui.Navigation
 
             if (canNavigateNext)
             {
-                var viewModel = ViewModelFactory(typeOfViewModelToNavigateTo);
-                CurrentView = viewModel;
+                CurrentView = ViewModelFactory(typeOfViewModelToNavigateTo);
                 await CurrentView.EnteringAsync();
             }
         }

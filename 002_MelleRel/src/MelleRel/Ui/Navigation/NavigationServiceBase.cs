@@ -16,8 +16,7 @@ namespace MelleRel.Ui.Navigation
         protected NavigationServiceBase(Func<Type, T> factory)
         {
             ViewModelFactory = factory;
-            var className = GetType().FullName;
-            _log = LogManager.GetLogger(className);
+            _log = LogManager.GetLogger(GetType().FullName);
         }
 
         /// <summary>

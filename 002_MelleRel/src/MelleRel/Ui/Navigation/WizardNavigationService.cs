@@ -80,8 +80,7 @@ namespace MelleRel.Ui.Navigation
                     await CurrentView.LeavingAsync();
                 }
 
-                var viewModel = _navigationStack.Pop();
-                CurrentView = viewModel;
+                CurrentView = _navigationStack.Pop();
                 await CurrentView.EnteringAsync();
             }
         }
@@ -124,8 +123,7 @@ namespace MelleRel.Ui.Navigation
             await Task.Delay(50);
             if (canNavigateNext)
             {
-                var viewModel = ViewModelFactory(typeOfViewModelToNavigateTo);
-                CurrentView = viewModel;
+                CurrentView = ViewModelFactory(typeOfViewModelToNavigateTo);
                 CurrentView.Parent = parentViewModel;
 
                 await CurrentView.EnteringAsync();

@@ -35,8 +35,7 @@ namespace MelleRel.Ui.ViewModels
             ExitCommand = new RelayCommand(OnExitCommand);
 
             Log.Info("Enter to Dashboard view");
-            var viewModel = viewModelFactory.Invoke(typeof(DashboardViewModel));
-            NavigationService.CurrentView = viewModel;
+            NavigationService.CurrentView = viewModelFactory.Invoke(typeof(DashboardViewModel));
         }
 
         #endregion

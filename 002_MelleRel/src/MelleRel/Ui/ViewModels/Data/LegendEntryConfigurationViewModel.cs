@@ -101,9 +101,8 @@ namespace MelleRel.Ui.ViewModels.Data
                     }
                     else
                     {
-                        var selectedStates = string.Join(" / ", LegalStates.Where(s => s.IsSelected)
+                        return string.Join(" / ", LegalStates.Where(s => s.IsSelected)
                             .Select(s => _translator.GetTranslatedString($"{nameof(LegalState)}_{s.State}")));
-                        return selectedStates;
                     }
                 }
                 return null;                
@@ -154,10 +153,8 @@ namespace MelleRel.Ui.ViewModels.Data
         #region Methods
         public LegendEntryConfiguration GetLegendEntryConfiguration()
         {
-            var result = _legendEntryConfiguration;
-            var states = _legalStateViewModels.Where(vm => vm.IsSelected).Select(vm => vm.State).ToList();
-            result.States = states;
-            return result;
+            _legendEntryConfiguration.States = _legalStateViewModels.Where(vm => vm.IsSelected).Select(vm => vm.State).ToList();
+            return _legendEntryConfiguration;
         }
         #endregion
 

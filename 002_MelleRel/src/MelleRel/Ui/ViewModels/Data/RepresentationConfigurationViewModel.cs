@@ -67,8 +67,7 @@ namespace MelleRel.Ui.ViewModels.Data
 
         public RepresentationConfiguration CreateRepresentationConfiguration()
         {
-            List<LegalState> states = AvailableStates.Where(s => s.IsSelected).Select(s => s.State).ToList();
-            _representationConfiguration.States = states;
+            _representationConfiguration.States = AvailableStates.Where(s => s.IsSelected).Select(s => s.State).ToList();
             return _representationConfiguration;
         }
 

@@ -201,8 +201,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             catch (ParseException ex)
             {
                 Log.Error(ex.Message);
-                var errorMessage = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
-                WarningText = errorMessage;
+                WarningText = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
                 return false;
             }
 
@@ -223,8 +222,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             catch (ParseException ex)
             {
                 Log.Error(ex.Message);
-                var errorMessage = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
-                WarningText = errorMessage;
+                WarningText = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
                 return false;
             }
 

@@ -64,8 +64,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             catch (Exception ex)
             {
                 Log.Error(ex.Message);
-                var message = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
-                WarningText = message;
+                WarningText = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
                 CanNavigateNext = false;
             }
             finally

@@ -63,9 +63,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             catch (ParseException e)
             {
                 Log.Error(e.Message);
-                string warningText = _translator.GetTranslatedString(e.ErrorCode.ToString(), e.Parameters);
-
-                WarningText = warningText;
+                WarningText = _translator.GetTranslatedString(e.ErrorCode.ToString(), e.Parameters);
                 CanNavigateNext = false;
             }
         }

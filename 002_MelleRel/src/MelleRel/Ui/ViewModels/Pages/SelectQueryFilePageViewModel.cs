@@ -87,8 +87,7 @@ namespace MelleRel.Ui.ViewModels.Pages
                 catch (ParseException ex)
                 {
                     Log.Error(ex.Message);
-                    string warningText = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
-                    WarningText = warningText;
+                    WarningText = _translator.GetTranslatedString(ex.ErrorCode.ToString(), ex.Parameters);
                     CanNavigateNext = false;
                 }
             }

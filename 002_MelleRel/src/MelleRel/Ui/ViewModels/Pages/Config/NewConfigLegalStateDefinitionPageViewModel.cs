@@ -106,8 +106,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
             foreach (RepresentationConfiguration item in presentations)
             {
-                RepresentationConfigurationViewModel itemVM = new RepresentationConfigurationViewModel(_translator, item);
-                PresentationConfigurations.Add(itemVM);
+                PresentationConfigurations.Add(new RepresentationConfigurationViewModel(_translator, item));
             }
         }
 
@@ -125,18 +124,15 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
             foreach (StateColorConfiguration item in colors)
             {
-                StateColorConfigurationViewModel itemVM = new StateColorConfigurationViewModel(item);
-                ColorConfigurations.Add(itemVM);
+                ColorConfigurations.Add(new StateColorConfigurationViewModel(item));
             }
         }
 
         private void SaveConfigurationChanges()
         {
-            List<RepresentationConfiguration> colors = PresentationConfigurations.Select(vm => vm.CreateRepresentationConfiguration()).ToList();
-            _configuration.RepresenationConfigurations = colors;
+            _configuration.RepresenationConfigurations = PresentationConfigurations.Select(vm => vm.CreateRepresentationConfiguration()).ToList();
 
-            List<StateColorConfiguration> presentations = ColorConfigurations.Select(vm => vm.CurrentConfiguration).ToList();
-            _configuration.ColorConfigurations = presentations;
+            _configuration.ColorConfigurations = ColorConfigurations.Select(vm => vm.CurrentConfiguration).ToList();
 
             Parent.AddUseCaseRelatedData(UseCaseRelatedDataKey.Configuration, _configuration);
         }

@@ -70,8 +70,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
         private void SaveConfigurationChanges()
         {
-            List<LegendEntryConfiguration> legenEntryConfigurations = LegendEntryConfigurationItems.Select(vm => vm.GetLegendEntryConfiguration()).ToList();
-            _configuration.LegendEntryConfigurations = legenEntryConfigurations;
+            _configuration.LegendEntryConfigurations = LegendEntryConfigurationItems.Select(vm => vm.GetLegendEntryConfiguration()).ToList();
 
             Parent.AddUseCaseRelatedData(UseCaseRelatedDataKey.Configuration, _configuration);
         }

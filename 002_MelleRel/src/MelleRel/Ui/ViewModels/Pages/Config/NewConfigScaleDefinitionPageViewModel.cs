@@ -28,8 +28,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
             AddingAdditionalCommand = new RelayCommand(() => OnAddAdditionalScaleConfiguration());
             RemoveSelectedCommand = new RelayCommand(() => OnRemoveSelectedScaleConfiguration());
             ScaleRanges = new ObservableCollection<ScaleConfigurationViewModel>();
-            ScaleConfigurationViewModel initScaleConfiguration = CreateNewRangeConfiguration(0);
-            ScaleRanges.Add(initScaleConfiguration);
+            ScaleRanges.Add(CreateNewRangeConfiguration(0));
         }
         #endregion
 
@@ -49,8 +48,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                 RemoveAllObjectFromScaleRanges();
                 foreach (ScaleRangeConfiguration scaleRangeConfiguration in _configuration.ScaleRanges)
                 {
-                    ScaleConfigurationViewModel scaleConfigurationViewModel = GetViewModel(scaleRangeConfiguration);
-                    ScaleRanges.Add(scaleConfigurationViewModel);
+                    ScaleRanges.Add(GetViewModel(scaleRangeConfiguration));
                 }
             }
         }
@@ -131,8 +129,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
             if (ScaleRanges.Any())
             {
                 int newFromValue = ScaleRanges.Max(x => x.ToValue);
-                ScaleConfigurationViewModel initScaleConfiguration = CreateNewRangeConfiguration(newFromValue);
-                ScaleRanges.Add(initScaleConfiguration);
+                ScaleRanges.Add(CreateNewRangeConfiguration(newFromValue));
             }            
         }
 
