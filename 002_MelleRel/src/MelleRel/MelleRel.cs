@@ -49,7 +49,7 @@ namespace MelleRel
         private const string LegacyLegendManagerProgId = "NORBEMEX_ET_LegendTools.LegendManager";
         private const int CommandCursorType = 126;
         private static readonly ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-        private LegendManagerView wnd1;
+        private LegendManagerView _legendManagerView;
         private bool _startLegacyLegendManagerOnClose;
         private IServiceScope _scope;
 
@@ -91,10 +91,10 @@ namespace MelleRel
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
             _scope = Services.CreateScope();
-            wnd1 = _scope.ServiceProvider.GetService<LegendManagerView>();
-            wnd1.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            _legendManagerView = _scope.ServiceProvider.GetService<LegendManagerView>();
+            _legendManagerView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-            wnd1.ShowDialog();
+            _legendManagerView.ShowDialog();
 
             if (_startLegacyLegendManagerOnClose)
             {
@@ -110,7 +110,7 @@ namespace MelleRel
         public void StartLegacyLegendManagerAfterClose()
         {
             _startLegacyLegendManagerOnClose = true;
-            wnd1?.Close();
+            _legendManagerView?.Close();
         }
 
         private void StartLegacyLegendManager()
@@ -146,8 +146,8 @@ namespace MelleRel
 
         public override void Deactivate()
         {
-            wnd1.Hide();
-            wnd1 = null;
+            _legendManagerView.Hide();
+            _legendManagerView = null;
 
             _scope.Dispose();
             _scope = null;
@@ -160,7 +160,7 @@ namespace MelleRel
 
         public override void Terminate()
         {
-            wnd1?.Close();
+            _legendManagerView?.Close();
             base.Terminate();
         }
 
@@ -241,7 +241,7 @@ namespace MelleRel
 
             services.AddTransient<NewConfigNamePageViewModel>();
             services.AddTransient<NewConfigScaleDefinitionPageViewModel>();
-            services.AddTransient<NewConfigLegelStateDefinitionPageViewModel>();
+            services.AddTransient<NewConfigLegalStateDefinitionPageViewModel>();
             services.AddTransient<NewConfigFileSelectionPageViewModel>();
             services.AddTransient<NewConfigLegendEntryEditorPageViewModel>();
             services.AddTransient<NewConfigSaveSummaryPageViewModel>();
@@ -258,138 +258,138 @@ namespace MelleRel
             services.AddTransient<DeleteConfigSummaryPageViewModel>();
 
             services.AddSingleton<Func<Type, ViewModel>>(
-                _ => (Func<Type, ViewModel>)ViewModelFactoryMethod);
+                _ => ViewModelFactoryMethod);
 
             services.AddSingleton<Func<Type, WizardPageViewModel>>(
-                _ => (Func<Type, WizardPageViewModel>)WizardPageViewModelFactoryMethod);
+                _ => WizardPageViewModelFactoryMethod);
 
             services.AddTransient<AboutDialogViewModel>();
 
             var importQueryNavigationRegistry = new NavigationRegistry();
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
                 typeof(SelectQueryFilePageViewModel),
                 typeof(VariableEditorPageViewModel),
                 NavigationTrigger.OptionalUserRequest));
 
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(SelectQueryFilePageViewModel),
               typeof(QueryLoadSummaryPageViewModel),
               NavigationTrigger.Normal));
 
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(VariableEditorPageViewModel),
               typeof(QueryLoadSummaryPageViewModel),
               NavigationTrigger.Normal));
 
-            importQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
                typeof(QueryLoadSummaryPageViewModel),
                typeof(QueryImportSummaryPageViewModel),
                NavigationTrigger.Normal));
 
 
             var exportQueryNavigationRegistry = new NavigationRegistry();
-            exportQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(QueryExportSelectionPageViewModel),
               typeof(SaveQueryFilePageViewModel),
               NavigationTrigger.Normal));
 
-            exportQueryNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportQueryNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(SaveQueryFilePageViewModel),
               typeof(QueryExportSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var exportLegendNavigationRegistry = new NavigationRegistry();
-            exportLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendExportOptionsPageViewModel),
               typeof(LegendExportFileOptionPageViewModel),
               NavigationTrigger.Normal));
 
-            exportLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            exportLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendExportFileOptionPageViewModel),
               typeof(LegendExportSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var importLegendNavigationRegistry = new NavigationRegistry();
-            importLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendImportOptionsPageViewModel),
               typeof(LegendImportFileOptionPageViewModel),
               NavigationTrigger.Normal));
 
-            importLegendNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importLegendNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendImportFileOptionPageViewModel),
               typeof(LegendImportSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var configurationNavigationRegistry = new NavigationRegistry();
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigNamePageViewModel),
               typeof(NewConfigScaleDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigScaleDefinitionPageViewModel),
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               typeof(NewConfigFileSelectionPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigFileSelectionPageViewModel),
               typeof(NewConfigLegendEntryEditorPageViewModel),
               NavigationTrigger.Normal));
 
-            configurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            configurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigLegendEntryEditorPageViewModel),
               typeof(NewConfigSaveSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var importByConfigurationNavigationRegistry = new NavigationRegistry();
-            importByConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importByConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(ImportLegendConfigSelectionPageViewModel),
               typeof(LegendImportOptionsPageViewModel),
               NavigationTrigger.Normal));
 
-            importByConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            importByConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(LegendImportOptionsPageViewModel),
               typeof(ImportLegendConfigSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var modifyConfigurationNavigationRegistry = new NavigationRegistry();
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(ModifyConfigSelectionPageViewModel),
               typeof(NewConfigNamePageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigNamePageViewModel),
               typeof(NewConfigScaleDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigScaleDefinitionPageViewModel),
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
-              typeof(NewConfigLegelStateDefinitionPageViewModel),
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
+              typeof(NewConfigLegalStateDefinitionPageViewModel),
               typeof(NewConfigFileSelectionPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigFileSelectionPageViewModel),
               typeof(NewConfigLegendEntryEditorPageViewModel),
               NavigationTrigger.Normal));
 
-            modifyConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            modifyConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(NewConfigLegendEntryEditorPageViewModel),
               typeof(NewConfigSaveSummaryPageViewModel),
               NavigationTrigger.Normal));
 
             var deleteConfigurationNavigationRegistry = new NavigationRegistry();
-            deleteConfigurationNavigationRegistry.RegistereNavigation(new NavigationPath(
+            deleteConfigurationNavigationRegistry.RegisterNavigation(new NavigationPath(
               typeof(DeleteConfigSelectionPageViewModel),
               typeof(DeleteConfigSummaryPageViewModel),
               NavigationTrigger.Normal));
@@ -638,9 +638,9 @@ namespace MelleRel
         {
             if (!LogManager.GetRepository().Configured)
             {
-                var pathAssemlyDir = new FileInfo(Assembly.GetExecutingAssembly().Location);
+                var assemblyFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
 
-                var pathConfig = new FileInfo(pathAssemlyDir.Directory.FullName + @"\LegendTools_log4net.config");
+                var pathConfig = new FileInfo(assemblyFile.Directory.FullName + @"\LegendTools_log4net.config");
 
                 var pathLogFile = Path.Combine(@"C:\Temp", "NorbemexPro", "legendTool.log");
                 if (File.Exists(pathLogFile)

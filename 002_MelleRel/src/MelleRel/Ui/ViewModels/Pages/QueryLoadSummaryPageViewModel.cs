@@ -63,9 +63,7 @@ namespace MelleRel.Ui.ViewModels.Pages
             catch (ParseException e)
             {
                 Log.Error(e.Message);
-                string warningText = _translator.GetTranslatedString(e.ErrorCode.ToString(), e.Parameters);
-
-                WarningText = warningText;
+                WarningText = _translator.GetTranslatedString(e.ErrorCode.ToString(), e.Parameters);
                 CanNavigateNext = false;
             }
         }
@@ -165,9 +163,9 @@ namespace MelleRel.Ui.ViewModels.Pages
                     }
                 }
 
-                foreach (object? newItem in args.RemovedItems)
+                foreach (object? removedItem in args.RemovedItems)
                 {
-                    QueryImportDataViewModel query = newItem as QueryImportDataViewModel;
+                    QueryImportDataViewModel query = removedItem as QueryImportDataViewModel;
                     if (query is not null)
                     {
                         query.Selected = false;

@@ -28,8 +28,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
             AddingAdditionalCommand = new RelayCommand(() => OnAddAdditionalScaleConfiguration());
             RemoveSelectedCommand = new RelayCommand(() => OnRemoveSelectedScaleConfiguration());
             ScaleRanges = new ObservableCollection<ScaleConfigurationViewModel>();
-            ScaleConfigurationViewModel initScaleConfiguration = CreateNewRangeConfiguration(0);
-            ScaleRanges.Add(initScaleConfiguration);
+            ScaleRanges.Add(CreateNewRangeConfiguration(0));
         }
         #endregion
 
@@ -49,8 +48,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                 RemoveAllObjectFromScaleRanges();
                 foreach (ScaleRangeConfiguration scaleRangeConfiguration in _configuration.ScaleRanges)
                 {
-                    ScaleConfigurationViewModel scaleConfigurationViewModel = GetViewModel(scaleRangeConfiguration);
-                    ScaleRanges.Add(scaleConfigurationViewModel);
+                    ScaleRanges.Add(GetViewModel(scaleRangeConfiguration));
                 }
             }
         }
@@ -79,7 +77,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                 .ToList();
 
             var validRangeSpec = new ValidRangeSpecification();
-            var validRangeFactorSec = new ValidRangeFactorSpecification();
+            var validRangeFactorSpec = new ValidRangeFactorSpecification();
             var relatedValidRangeSpec = new NoOverlappingScaleRangeSpecification(scaleRangeConfigurations);
             if (!validRangeSpec.And(relatedValidRangeSpec).IsSatisfiedBy(scaleConfigurationViewModel.ScaleConfiguration))
             {
@@ -87,7 +85,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                 WarningText = _translator.GetTranslatedString("NewConfigScaleRangeValidationWarning", 
                     scaleConfigurationViewModel.FromValue.ToString(), scaleConfigurationViewModel.ToValue.ToString());
             }
-            else if (!validRangeFactorSec.IsSatisfiedBy(scaleConfigurationViewModel.ScaleConfiguration))
+            else if (!validRangeFactorSpec.IsSatisfiedBy(scaleConfigurationViewModel.ScaleConfiguration))
             {
                 CanNavigateNext = false;
                 WarningText = _translator.GetTranslatedString("NewConfigScaleRangeFactorValidationWarning");
@@ -131,21 +129,20 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
             if (ScaleRanges.Any())
             {
                 int newFromValue = ScaleRanges.Max(x => x.ToValue);
-                ScaleConfigurationViewModel initScaleConfiguration = CreateNewRangeConfiguration(newFromValue);
-                ScaleRanges.Add(initScaleConfiguration);
+                ScaleRanges.Add(CreateNewRangeConfiguration(newFromValue));
             }            
         }
 
         private ScaleConfigurationViewModel CreateNewRangeConfiguration(int newFromValue)
         {
             var newScaleFactors = new ScaleFactors { LineFactor = 1, TextFactor = 1, PointFactor = 1 };
-            var scaleRangeConfigurations = new ScaleRangeConfiguration()
+            var scaleRangeConfiguration = new ScaleRangeConfiguration()
             {
                 FromValue = newFromValue + 1,
                 ToValue = newFromValue + 1000,
                 ScaleFactors = newScaleFactors
             };
-            return GetViewModel(scaleRangeConfigurations);
+            return GetViewModel(scaleRangeConfiguration);
         }
 
         private ScaleConfigurationViewModel GetViewModel(ScaleRangeConfiguration scaleRangeConfiguration)

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace MelleRel.Ui.ViewModels.Pages.Config
 {
-    internal class NewConfigLegelStateDefinitionPageViewModel : WizardPageViewModel, IDisposable
+    internal class NewConfigLegalStateDefinitionPageViewModel : WizardPageViewModel, IDisposable
     {
         #region class members
         private readonly IConfigurationManager _configurationManager;
@@ -25,7 +25,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
 
         #region c'tor
-        public NewConfigLegelStateDefinitionPageViewModel(Translator translator, IConfigurationManager configurationManager)
+        public NewConfigLegalStateDefinitionPageViewModel(Translator translator, IConfigurationManager configurationManager)
         {
             _translator = translator ?? throw new ArgumentNullException(nameof(translator));
             _configurationManager = configurationManager ?? throw new ArgumentNullException(nameof(configurationManager));
@@ -106,8 +106,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
             foreach (RepresentationConfiguration item in presentations)
             {
-                RepresentationConfigurationViewModel itemVM = new RepresentationConfigurationViewModel(_translator, item);
-                PresentationConfigurations.Add(itemVM);
+                PresentationConfigurations.Add(new RepresentationConfigurationViewModel(_translator, item));
             }
         }
 
@@ -125,18 +124,15 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
             foreach (StateColorConfiguration item in colors)
             {
-                StateColorConfigurationViewModel itemVM = new StateColorConfigurationViewModel(item);
-                ColorConfigurations.Add(itemVM);
+                ColorConfigurations.Add(new StateColorConfigurationViewModel(item));
             }
         }
 
         private void SaveConfigurationChanges()
         {
-            List<RepresentationConfiguration> colors = PresentationConfigurations.Select(vm => vm.CreateRepresentationConfiguration()).ToList();
-            _configuration.RepresenationConfigurations = colors;
+            _configuration.RepresenationConfigurations = PresentationConfigurations.Select(vm => vm.CreateRepresentationConfiguration()).ToList();
 
-            List<StateColorConfiguration> presentations = ColorConfigurations.Select(vm => vm.CurrentConfiguration).ToList();
-            _configuration.ColorConfigurations = presentations;
+            _configuration.ColorConfigurations = ColorConfigurations.Select(vm => vm.CurrentConfiguration).ToList();
 
             Parent.AddUseCaseRelatedData(UseCaseRelatedDataKey.Configuration, _configuration);
         }
