@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace MelleRel.DomainModel.Query
 {
     public class JoinFieldName
