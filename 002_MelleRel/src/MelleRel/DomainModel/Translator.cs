@@ -74,7 +74,7 @@ namespace MelleRel.DomainModel
             {
                 Log.Error($"Retrieving the dialog culture failed. Error: {dllNotFoundException}");
             }
-            return Thread.CurrentThread.CurrentCulture;
+            return Thread.CurrentThread.CurrentUICulture;
         }
     }
 }

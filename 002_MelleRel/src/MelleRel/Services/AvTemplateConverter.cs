@@ -221,9 +221,9 @@ namespace MelleRel.Services
 				if (!DoesReferencedQueryNameExist(allQueryNames, currentQueryReferenceName))
 				{
 					Log.Debug($"Query name not found in system {currentQueryReferenceName}");
-					currentQueryReferenceName = RemovePossibleOldEndingOfQueryName(currentQueryReferenceName);
+					string correctedQueryReferenceName = RemovePossibleOldEndingOfQueryName(currentQueryReferenceName);
 
-					string convertedExistingQueryName = allQueryNames.FirstOrDefault(qn => qn.StartsWith(currentQueryReferenceName));
+					string convertedExistingQueryName = allQueryNames.FirstOrDefault(qn => qn.StartsWith(correctedQueryReferenceName));
 					if (convertedExistingQueryName != null)
 					{
 						Log.Debug($"Replacing query reference to query name {convertedExistingQueryName}");

@@ -265,7 +265,7 @@ namespace MelleRel.Services
             var value = property.ValueDefinition as ValueAdapter;
             if (value != null || property.Name == CustomSequenceProperty)
             {
-                var realValueType = value.GetRealType();
+                var realValueType = value?.GetRealType();
 
                 if (realValueType != null && realValueType == typeof(double))
                 {
@@ -318,7 +318,7 @@ namespace MelleRel.Services
                 else
                 {
                     throw new System.NotSupportedException(
-                        $"Multiplication of type {realValueType.FullName} is not yet supported.");
+                        $"Multiplication of type {realValueType?.FullName} is not yet supported.");
                 }
             }
         }

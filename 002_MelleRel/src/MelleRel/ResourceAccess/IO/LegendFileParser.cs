@@ -133,7 +133,7 @@ namespace MelleRel.ResourceAccess.IO
             if (fileVersion >= introduction
                 && !appFileLine.Trim().Equals(NorbemexProLegends))
             {
-                if (appFileLine.Equals(NorbemexProQueries))
+                if (appFileLine.Trim().Equals(NorbemexProQueries))
                 {
                     throw new ParseException(1708);
                 }
@@ -168,10 +168,11 @@ namespace MelleRel.ResourceAccess.IO
                     }
                     catch (Exception e)
                     {
-                        var failingEntry = xmlElement.Element("Name").Value;
+                        var failingEntry = xmlElement.Element("Name")?.Value;
                         Log.Error("Error while importing legendEntry with name " + failingEntry, e);
-                        legendParseErrors.Add(ProcessedItemReference.CreateProcessedQueryReference(
+                        legendParseErrors.Add(ProcessedItemReference.CreateProcessedItemReference(
                             failingEntry,
+                            xmlElement.Attribute(nameof(LegendEntryBase.Category))?.Value == nameof(LegendCategory.Group) ? ProcessedItemCategory.LegendGroupEntry : ProcessedItemCategory.LegendDisplayEntry,
                             1405,
                             legendFileName));
                     }

@@ -127,7 +127,7 @@ namespace MelleRel.ResourceAccess.IO
             var fileVersionBeginning8D = new FileVersion(TagIntroductionVersion);
             if (fileVersion >= fileVersionBeginning8D && !appFileLine.Trim().Equals(NorbemexProQueries))
             {
-                if (appFileLine.Equals(NorbemexProLegends))
+                if (appFileLine.Trim().Equals(NorbemexProLegends))
                 {
                     throw new ParseException(1001);
                 }

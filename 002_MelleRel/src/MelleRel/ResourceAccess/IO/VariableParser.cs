@@ -51,12 +51,12 @@ namespace MelleRel.ResourceAccess.IO
 
                     if (match.Groups[2].Success)
                     {
-                        prompt = match.Groups[2].Value.Trim().Split('=')[1];
+                        prompt = match.Groups[2].Value.Trim().Split(new[] { '=' }, 2)[1];
                     }
 
                     if (match.Groups[3].Success)
                     {
-                        defaultValue = match.Groups[3].Value.Trim().Split('=')[1];
+                        defaultValue = match.Groups[3].Value.Trim().Split(new[] { '=' }, 2)[1];
                     }
 
                     var variableDefinition = new VariableDefinition(name, prompt, defaultValue);

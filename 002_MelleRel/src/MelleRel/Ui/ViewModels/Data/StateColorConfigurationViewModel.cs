@@ -48,7 +48,7 @@ namespace MelleRel.Ui.ViewModels.Data
 
         private void OnSelectColorClicked()
         {
-            ColorDialog colorDialog = new ColorDialog();
+            using ColorDialog colorDialog = new ColorDialog();
             if (colorDialog.ShowDialog() == DialogResult.OK)
             {
                 SelectedColor = colorDialog.Color;

@@ -141,10 +141,9 @@ namespace MelleRel.Ui.ViewModels.Pages
                 importDataReport.FailedItems.Select(
                     e => new QueryErrorInformationViewModel(
                         e.ProcessedItemName,
-                        string.Format(
-                            Resources.LegendManager_en.ResourceManager.GetString(
-                                e.ErrorDetails.ErrorCode.ToString()),
-                                e.ErrorDetails.Parameters))));
+                        _translator.GetTranslatedString(
+                            e.ErrorDetails.ErrorCode.ToString(),
+                            e.ErrorDetails.Parameters))));
         }
 
         private int TotalNumberOfQueries => _queryDataToImport.Count + _errorInformation.Count;

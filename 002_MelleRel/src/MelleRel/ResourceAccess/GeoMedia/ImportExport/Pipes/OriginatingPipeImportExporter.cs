@@ -110,6 +110,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
                             {
                                 Log.Debug($"There is an originating pipe ({originatingPipeName}) in the features folder, but with different properties. Existing pipe is not used");
                                 originatingPipe = null;
+                                recordset = null;
                             }
                         }
                     }
@@ -163,7 +164,7 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
                     // Only add the queries with default filters to the features queries
                     // This prevents custom filters of being stored as default filters in the features queries
-                    if (string.IsNullOrEmpty(pipeToImport.Filter))
+                    if (string.IsNullOrEmpty(pipeToImport.Filter) && this.GeoMediaQuery is not null)
                     {
                         Log.Debug("Adding the new originating pipe to the Features Queries.");
                         queryFeaturesFolder.Append(this.GeoMediaQuery);
@@ -195,11 +196,11 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
         {
             // Assign Geomedia created (or reused from QueryFolders) OriginatingPipe
             // Can only be used if the connection is connected
+            this.GeoMediaQuery = null;
             if (originatingPipe.Connection is GMPClient.Connection { Status: ConnectionStatusConnected })
             {
                 var recordset = originatingPipe.OutputRecordset as GMGDO.GRecordset;
 
-                this.GeoMediaQuery = null;
                 this.GeoMediaQuery = recordset.GetExtension("Name") as GMPDBPipe.Query;
                 this.GeoMediaQuery.Name = originatingPipeName;
                 return recordset;

@@ -86,6 +86,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
                         foreach (LegendEntryConfigurationViewModel item in this.LegendEntryConfigurationItems)
                         {
                             item.PropertyChanged -= OnItemPropertyChanged;
+                            item.Dispose();
                         }
                 }
                 disposedValue = true;

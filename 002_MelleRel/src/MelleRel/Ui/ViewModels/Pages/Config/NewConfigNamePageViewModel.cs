@@ -117,7 +117,7 @@ namespace MelleRel.Ui.ViewModels.Pages.Config
 
         private void OnBrowseDirectory()
         {
-            var folderBrowserDialog = new FolderBrowserDialog { SelectedPath = StorageLocation };
+            using var folderBrowserDialog = new FolderBrowserDialog { SelectedPath = StorageLocation };
             if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
                 StorageLocation = folderBrowserDialog.SelectedPath;
