@@ -194,9 +194,9 @@ namespace MelleRel.ResourceAccess.GeoMedia.ImportExport.Pipes
 
         private GMGDO.GRecordset SetQueryAndGetOutputRecordset(string originatingPipeName, GMPClient.OriginatingPipe originatingPipe, GMGDO.GRecordset recordsetFromFolderQuery, string pipeTypeName, string connectionName)
         {
+            this.GeoMediaQuery = null;
             // Assign Geomedia created (or reused from QueryFolders) OriginatingPipe
             // Can only be used if the connection is connected
-            this.GeoMediaQuery = null;
             if (originatingPipe.Connection is GMPClient.Connection { Status: ConnectionStatusConnected })
             {
                 var recordset = originatingPipe.OutputRecordset as GMGDO.GRecordset;
